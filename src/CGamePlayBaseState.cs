@@ -1,0 +1,12 @@
+using System;
+
+public abstract class CGamePlayBaseState : IDisposable
+{
+    public abstract void Dispose();
+
+    public abstract void Enter(params object[] args);
+
+    public abstract void Update();
+
+    public abstract void Exit();
+}
