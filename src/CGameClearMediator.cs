@@ -154,6 +154,8 @@ public class CGameClearMediator : BaseMediator
         }
         else
         {
+            if (Singleton<CPlayerData>.Instance.gameData.GetStage(nextStage) == null)
+                Singleton<CPlayerData>.Instance.gameData.AddNewStage(nextStage);
             Singleton<CStageManager>.Instance.SetStage(nextStage);
             Singleton<SceneWrapper>.Instance.LoadScene(eSceneType.GAME);
         }

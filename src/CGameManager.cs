@@ -71,7 +71,7 @@ public class CGameManager : Singleton<CGameManager> {
 
     private void LoadingState()
     {
-        LoadingUI.Instance.Open();
+        Singleton<LoadingUI>.Instance.Open();
     }
 
     private void FloorSceneState()

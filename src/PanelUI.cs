@@ -190,7 +190,7 @@ public class PanelUI : ElementBaseUI
         m_iLayer = layer;
         // Without includeChildren only the stored layer changes and the object tree is left as is.
         if (includeChildren)
-            Common.SetObjectAlllayer(m_Obj, m_iLayer);
+            Utility.SetObjectAlllayer(m_Obj, m_iLayer);
     }
 
     private void LoadConfigCompleted(string interim, UnityEngine.Object asset)

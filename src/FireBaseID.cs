@@ -1,0 +1,36 @@
+/*
+ * Analytics events the game logs; each name is sent as the event name (CFirebaseAnalytics).
+ */
+public enum FireBaseID
+{
+    SP,
+    Loading,
+    Tutorial,
+    Home,
+    Home_Lock,
+    Home_Music_HasCoin,
+    Home_Music_BuySuccess,
+    Home_Music_NotEnough,
+    Home_Music_Ad,
+    Setting_BGM_Sound_Language,
+    Setting_Tutorial,
+    Setting_Tutorial_Clear,
+    Setting_Tutorial_GameOver,
+    Setting_Term,
+    Setting_Company,
+    Setting_Inquires,
+    Setting_Privacy,
+    Setting_App,
+    Play,
+    Puase,
+    Play_Clear,
+    Play_Clear_Share,
+    Play_Interstitial,
+    Play_Interstitial_succsess,
+    Play_LuckyChance,
+    Play_LuckyChance_Lose,
+    Play_LuckyChance_win,
+    GameOver,
+    GameOver_share,
+    GameOver_ad,
+}

@@ -1,0 +1,6 @@
+/*
+ * Namespace imported by BaseObject and BaseMediator; it holds no types of its own.
+ */
+namespace Globals
+{
+}

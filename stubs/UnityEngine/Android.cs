@@ -1,0 +1,26 @@
+// Stand-in for UnityEngine.AndroidJavaObject/AndroidJavaClass (Unity is not on this machine). There is no
+// Java VM here (the simulated device is not Android), so making one throws, as Unity does off Android;
+// callers (CShareActor) catch that and report the share as failed.
+using System;
+
+namespace UnityEngine
+{
+    public class AndroidJavaObject : IDisposable
+    {
+        public AndroidJavaObject(string className, params object[] args)
+        {
+            throw new Exception("AndroidJavaObject " + className + ": no Java VM on this platform");
+        }
+
+        public void Call(string methodName, params object[] args) { }
+        public T Call<T>(string methodName, params object[] args) => default;
+        public T CallStatic<T>(string methodName, params object[] args) => default;
+        public T GetStatic<T>(string fieldName) => default;
+        public void Dispose() { }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+// Runs the player (stubs/Player) as its own process on a command script and returns what it printed.
+public static class PlayerRun
+{
+    public static string NewData(string prefs = null)
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        if (prefs != null) File.WriteAllText(Path.Combine(dir, "PlayerPrefs.txt"), prefs);
+        return dir;
+    }
+
+    public static string Run(string script, string data = null, string options = "", string hostMap = null)
+    {
+        var info = new ProcessStartInfo("dotnet", $"\"{typeof(Program).Assembly.Location}\" --data \"{data ?? NewData()}\" {options}")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            UseShellExecute = false,
+        };
+        if (hostMap != null) info.Environment["WWW_HOST_MAP"] = hostMap;
+        using var process = Process.Start(info);
+        var output = process.StandardOutput.ReadToEndAsync();
+        process.StandardInput.Write(script.Replace(";", "\n") + "\n");
+        process.StandardInput.Close();
+        process.WaitForExit(120000);
+        return output.Result;
+    }
+}
