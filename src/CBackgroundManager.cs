@@ -29,6 +29,7 @@ public class CBackgroundManager : System.IDisposable
             CBackground back = new CBackground();
             back.SetTranform(Vector3.right * 19.2f * (i), Quaternion.identity);
             back.LoadObject();
+            m_BackgroundList.Add(back);
         }
     }
 }

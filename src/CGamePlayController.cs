@@ -30,6 +30,7 @@ public class CGamePlayController : Singleton<CGamePlayController>
         Singleton<CMapManager>.Instance.LoadStage();
         Driver.Instance.auto = false;
         CFuni.m_eLastStatus = CFuni.eFadeStatus.FadeOut;
+        Singleton<CStageManager>.Instance.Replay();
     }
 
     public bool IsPlaying()

@@ -35,6 +35,8 @@ public class CMapManager : Singleton<CMapManager>
 
         m_Ground.DestroyObject(eObjectDestroyType.UnloadAll);
         m_Start.DestroyObject(eObjectDestroyType.UnloadAll);
+        m_BackgroundManager.Dispose();
+        m_CoinList.ForEach(c => c.DestroyObject(eObjectDestroyType.UnloadAll));
     }
 
     public void Start()
@@ -293,6 +295,7 @@ public class CMapManager : Singleton<CMapManager>
             CFuni f = (CFuni) GetCharacter(VARIABLE.Key, VARIABLE.Value);
             CCoin c = new CCoin();
             f.AddCoin(c);
+            m_CoinList.Add(c);
         }
     }
 }

@@ -151,6 +151,8 @@ public static class Program
         var button = t.GetComponent<Button>();
         if (button != null) sb.Append(button.interactable ? " [button]" : " [button off]");
         if (!ui) sb.Append(" @ ").Append(t.position.x.ToString("0.##")).Append(',').Append(t.position.y.ToString("0.##"));
+        var sprite = t.GetComponent<SpriteRenderer>();   // a faded sprite (fading funis) shows its alpha
+        if (!ui && sprite != null && sprite.color.a < 1) sb.Append(" alpha ").Append(sprite.color.a.ToString("0.##"));
         sb.Append('\n');
         for (int i = 0; i < t.childCount; i++) Describe(t.GetChild(i), depth + 1, ui, sb);
     }

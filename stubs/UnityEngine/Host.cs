@@ -19,8 +19,9 @@
 //   waits, a frame takes up to FrameTime of real time, so a request has time to finish).
 // - Component (Component.cs): OnEngineAwake/Enable/Disable/Destroy/Frame hooks and CopyFrom (Instantiate's
 //   copy); Object.OnCloned for non-GameObject objects Instantiate copies. Instantiate copies fields as
-//   Unity: Objects of the copied tree remapped, other Objects shared, List/arrays/[Serializable] classes
-//   copied, UnityEventBase through its Copy(), delegates and [NonSerialized] fields not copied.
+//   Unity: Objects of the copied tree remapped, other Objects shared, List/arrays/[Serializable] game
+//   classes copied, UnityEventBase through its Copy(), delegates and [NonSerialized] fields not copied,
+//   other references (Dictionary...) shared. Fields of private state are copied too (not only serialized).
 // - Host.IsVisible(renderer): whether a Renderer was in the main camera's view at its last check (bounds:
 //   transform position, half the lossy scale).
 // - Host.Send/SendAll/Call: message dispatch by name (private or public methods of any MonoBehaviour).

@@ -125,7 +125,7 @@ namespace UnityEngine
         {
             for (Type t = from.GetType(); t != null && !IsEngineBase(t); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+                    if (!f.IsDefined(typeof(NonSerializedAttribute), false) && !typeof(Delegate).IsAssignableFrom(f.FieldType))
                         f.SetValue(to, CopyValue(f.GetValue(from), map));
             if (from is Behaviour b) ((Behaviour)to).m_Enabled = b.m_Enabled;
             to.CopyFrom(from, o => (object)o != null && map.TryGetValue(o, out var n) ? (Object)n : o);
@@ -164,13 +164,15 @@ namespace UnityEngine
                     nl.Add(CopyValue(e, map));
                 return nl;
             }
-            if (!t.IsSerializable)
-                return v;                   // not something Unity would copy: shared
+            if (!t.IsDefined(typeof(SerializableAttribute), false) || t.Assembly == typeof(object).Assembly ||
+                t.Assembly.GetName().Name.StartsWith("System"))
+                return v;                   // not a class Unity would copy (or a framework one): shared
             var n = RuntimeHelpers.GetUninitializedObject(t);
             map[v] = n;
             for (; t != null && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    f.SetValue(n, typeof(Delegate).IsAssignableFrom(f.FieldType) ? null : CopyValue(f.GetValue(v), map));
+                    if (!f.IsDefined(typeof(NonSerializedAttribute), false))
+                        f.SetValue(n, typeof(Delegate).IsAssignableFrom(f.FieldType) ? null : CopyValue(f.GetValue(v), map));
             return n;
         }
 
