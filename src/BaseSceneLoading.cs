@@ -12,13 +12,6 @@ public class BaseSceneLoading : LoadingBase
     // Parallel loads per frame for the queued resources.
     private const int APACHE_NUM = 4;
 
-    protected uint m_iSceneID;
-
-    public uint sceneID
-    {
-        get { return m_iSceneID; }
-    }
-
     public virtual void StartLoading()
     {
         Driver.Instance.loadingManager.StartAddUrl(this, APACHE_NUM, true);
@@ -26,9 +19,6 @@ public class BaseSceneLoading : LoadingBase
 
     public virtual void EnterScene(uint sceneID, bool bEnterLoading)
     {
-        m_iSceneID = sceneID;
-        m_bEnterLoading = bEnterLoading;
-
         OtherDataLoadings();
         OtherLoadings();
     }

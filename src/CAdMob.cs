@@ -10,9 +10,9 @@ using GoogleMobileAds.Api;
 
 public class CAdMob : CBaseAd
 {
-	// Google's sample ad units.
-	const string INTERSTITIAL_ID = "ca-app-pub-3940256099942544/1033173712";
-	const string REWARDED_ID = "ca-app-pub-3940256099942544/5224354917";
+	// Placeholder ad units: the app's unit ids are not in the sources (the SDK stand-in serves any unit).
+	const string INTERSTITIAL_ID = "interstitial";
+	const string REWARDED_ID = "rewarded";
 
 	InterstitialAd m_Interstitial;
 	RewardedAd m_Rewarded;

@@ -13,10 +13,6 @@ public class CEnemy : CCharacter
     protected override void LoadObjectCompleted(string interim, Object asset)
     {
         base.LoadObjectCompleted(interim, asset);
-
-        // Floors 1-3 stand at heights 0-2, as CFuni does.
-        Vector3 p = Position;
-        p.y = (m_iFloor >= 1 && m_iFloor <= 3) ? m_iFloor - 1 : 0;
-        Position = p;
+        Utility.StandOnFloor(this);
     }
 }

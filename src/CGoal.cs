@@ -15,11 +15,7 @@ public class CGoal : CCharacter
     protected override void LoadObjectCompleted(string interim, Object asset)
     {
         base.LoadObjectCompleted(interim, asset);
-
-        // Floors 1-3 stand at heights 0-2, as CFuni does.
-        Vector3 p = Position;
-        p.y = (m_iFloor >= 1 && m_iFloor <= 3) ? m_iFloor - 1 : 0;
-        Position = p;
+        Utility.StandOnFloor(this);
 
         // The circle follows the goal: it is parented at the goal's origin once it is loaded.
         m_Circle = new CEffectGoalCircle(eType);

@@ -10,13 +10,11 @@ using UnityEngine;
 public abstract class LoadingBase
 {
     protected List<ResourceInfo> m_ResourceList = new List<ResourceInfo>();
-    protected bool m_bEnterLoading;
     protected bool m_bAddUrlEnd;
     private int m_iLoaded;
 
     public virtual void StartAddUrl(bool bEnterLoading)
     {
-        m_bEnterLoading = bEnterLoading;
         m_bAddUrlEnd = false;
         m_ResourceList.Clear();
         m_iLoaded = 0;

@@ -8,12 +8,4 @@ public class ResourceInfo
     public string interim;
     public System.Action<string, UnityEngine.Object> callback;
     public bool bLoaded;
-
-    public ResourceInfo(string sPath, System.Action<string, UnityEngine.Object> pCallback = null)
-    {
-        path = sPath;
-        interim = sPath;
-        callback = pCallback;
-        bLoaded = false;
-    }
 }

@@ -1,6 +1,7 @@
 /*
  * Helpers shared by the game: layers, screen shape, colours from hex, the English challenge
- * count, the result wing of the end panels, share text and the strings of the contact page URL.
+ * count, a character's floor height, the result wing of the end panels, share text and the
+ * strings of the contact page URL.
  */
 using System;
 using UnityEngine;
@@ -60,6 +61,16 @@ public class Utility
         byte b = Convert.ToByte(hex.Substring(4, 2), 16);
         byte a = hex.Length >= 8 ? Convert.ToByte(hex.Substring(6, 2), 16) : (byte)255;
         return new Color(r / 255f, g / 255f, b / 255f, a / 255f);
+    }
+
+    // Puts a loaded character (enemy, goal) at its floor's height: floors 1-3 stand at heights 0-2,
+    // as CFuni does.
+    public static void StandOnFloor(CCharacter character)
+    {
+        int floor = character.floor;
+        Vector3 p = character.Position;
+        p.y = (floor >= 1 && floor <= 3) ? floor - 1 : 0;
+        character.Position = p;
     }
 
     // Loads the wing shown on the result panels; the callback gets it once it exists.

@@ -16,9 +16,9 @@ public class GameTests
     // script and returns each command's output: [4] is the script's first command.
     static string[] Play(string script, string data = null, int card = 1)
     {
-        string output = PlayerRun.Run($"wait 10;click Home_Stage {card};wait 5;{script}", data ?? PlayerRun.NewData(Saves.Player()));
-        Assert.DoesNotMatch(@"\[(error|exception)\]", output);
-        return Regex.Split(output, "^> ", RegexOptions.Multiline);
+        var steps = PlayerRun.Steps($"wait 10;click Home_Stage {card};wait 5;{script}", data ?? PlayerRun.NewData(Saves.Player()));
+        Assert.DoesNotMatch(@"\[(error|exception)\]", string.Join("", steps));
+        return steps;
     }
 
     static string Stages(string stages) => PlayerRun.NewData(Saves.Player(stages: stages));

@@ -6,9 +6,6 @@ using Xunit;
 // Jobs 4 (Home), 11 (Settings), 13 (Music shop), 14 (Saved progress), and the rules they rest on.
 public class HomeTests
 {
-    // The player's output cut at each echoed command: [i] is the i-th command with what it printed.
-    static string[] Steps(string script, string data) => Regex.Split(PlayerRun.Run(script, data), "^> ", RegexOptions.Multiline);
-
     static int Count(string text, string part) => Regex.Matches(text, Regex.Escape(part)).Count;
 
     static void Clean(string[] steps) => Assert.DoesNotMatch(@"\[(error|exception)\]", string.Join("", steps));
@@ -16,7 +13,7 @@ public class HomeTests
     [Fact]
     public void HomeShowsACardPerStageInItsStateAndTheLockWindow()
     {
-        var s = Steps("wait 10;screen;click Home_Stage 3;screen;click (Button)CloseLockWindow;drag StageList;screen",
+        var s = PlayerRun.Steps("wait 10;screen;click Home_Stage 3;screen;click (Button)CloseLockWindow;drag StageList;screen",
             PlayerRun.NewData(Saves.Player(stages: "3,10,1,3|4,10,2,3|5,3,4,1|")));
         Assert.Equal(20, Count(s[2], "Home_Stage [button]"));
         Assert.Equal(1, Count(s[2], "  Clear\n"));
@@ -35,7 +32,7 @@ public class HomeTests
     [Fact]
     public void SettingsSwitchLanguageSoundMusicAndStartTheTutorial()
     {
-        var s = Steps("wait 10;click (Button)Setting;click (Button)Langauge;screen;click (Button)Sound;click (Button)BGM;" +
+        var s = PlayerRun.Steps("wait 10;click (Button)Setting;click (Button)Langauge;screen;click (Button)Sound;click (Button)BGM;" +
             "click (Button)Exit;click (Button)Setting;click (Button)Sound;click (Button)BGM;click (Button)Exit;screen;" +
             "click (Button)Setting;click (Button)Tutorial;wait 8;screen", PlayerRun.NewData(Saves.Player()));
         Assert.Contains("(Image)Background_Setting", s[4]);
@@ -57,7 +54,7 @@ public class HomeTests
     [Fact]
     public void MusicShopBuysSelectsAuditionsRewardsAdsAndSetsTheGameMusic()
     {
-        var s = Steps("wait 10;click (Button)Music;click Home_Music 4;screen;click (Button)ExitBuyMusicSuccess;" +
+        var s = PlayerRun.Steps("wait 10;click (Button)Music;click Home_Music 4;screen;click (Button)ExitBuyMusicSuccess;" +
             "click Home_Music 2;wait 6;click (Button)Audition_EN;wait 6;click (Button)ViewAd;wait 2;screen;" +
             "click (Button)Exit;screen;click Home_Stage 1;wait 6;tap", PlayerRun.NewData(Saves.Player(coins: 150)));
         Assert.Contains("[audio] 21_getmusic", s[3]);
@@ -81,9 +78,9 @@ public class HomeTests
     public void CoinsStagesMusicSettingsAndTutorialFlagSurviveARestart()
     {
         string data = PlayerRun.NewData(Saves.Player(coins: 150, stages: "3,10,1,3|4,10,2,3|5,3,4,2|"));
-        var first = Steps("wait 10;click (Button)Music;click Home_Music 4;click (Button)ExitBuyMusicSuccess;click (Button)Exit;" +
+        var first = PlayerRun.Steps("wait 10;click (Button)Music;click Home_Music 4;click (Button)ExitBuyMusicSuccess;click (Button)Exit;" +
             "click (Button)Setting;click (Button)Langauge;click (Button)Sound;click (Button)BGM;click (Button)Exit", data);
-        var s = Steps("wait 10;screen;click (Button)Music;screen", data);
+        var s = PlayerRun.Steps("wait 10;screen;click (Button)Music;screen", data);
         Assert.Contains("Scene loaded CHomeSceneLoading", s[1]);
         Assert.DoesNotContain("[audio", string.Join("", s));
         Assert.Contains("Header_JP", s[2]);
@@ -102,8 +99,8 @@ public class HomeTests
     public void BuyingATrackTakesAtLeastAHundredCoins()
     {
         string rich = PlayerRun.NewData(Saves.Player(coins: 100)), poor = PlayerRun.NewData(Saves.Player(coins: 99));
-        var bought = Steps("wait 10;click (Button)Music;click Home_Music 4;screen", rich);
-        var refused = Steps("wait 10;click (Button)Music;click Home_Music 4;screen;click (Button)ExitBuyMusicNotEnough;screen", poor);
+        var bought = PlayerRun.Steps("wait 10;click (Button)Music;click Home_Music 4;screen", rich);
+        var refused = PlayerRun.Steps("wait 10;click (Button)Music;click Home_Music 4;screen;click (Button)ExitBuyMusicNotEnough;screen", poor);
         Assert.Contains("(Image)BuyMusicSuccess", bought[4]);
         Assert.Contains("(Text)Coin text=\"0\"", bought[4]);
         Assert.Contains("Music_Own=0,1,2,3\n", File.ReadAllText(Path.Combine(rich, "PlayerPrefs.txt")));
@@ -118,8 +115,8 @@ public class HomeTests
     public void TheAdButtonsWaitFiveMinutesAfterTheLastAd()
     {
         string Save(int minutesAgo) => PlayerRun.NewData(Saves.Player(coins: 50) + "LastTimeClickAd=" + DateTime.Now.AddMinutes(-minutesAgo).ToString("s") + "\n");
-        var waiting = Steps("wait 10;click (Button)Music;screen", Save(4));
-        var ready = Steps("wait 10;click (Button)Music;click Home_Music 5;click \"(Button)ViewAd (1)\";wait 2;screen", Save(6));
+        var waiting = PlayerRun.Steps("wait 10;click (Button)Music;screen", Save(4));
+        var ready = PlayerRun.Steps("wait 10;click (Button)Music;click Home_Music 5;click \"(Button)ViewAd (1)\";wait 2;screen", Save(6));
         Assert.Contains("(Button)ViewAd [button off]", waiting[3]);
         Assert.Contains("[ads] reward", ready[5]);
         Assert.Contains("(Text)Coin text=\"55\"", ready[6]);

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text.RegularExpressions;
 
 // Runs the player (stubs/Player) as its own process on a command script and returns what it printed.
 public static class PlayerRun
@@ -29,4 +30,7 @@ public static class PlayerRun
         process.WaitForExit(120000);
         return output.Result;
     }
+
+    // The output cut at each echoed command: [i] is the i-th command with what it printed.
+    public static string[] Steps(string script, string data) => Regex.Split(Run(script, data), "^> ", RegexOptions.Multiline);
 }

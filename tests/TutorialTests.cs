@@ -5,9 +5,6 @@ using Xunit;
 // Jobs 2 (first-start tutorial) and 3 (tutorial game over, the tutorial's Home button), and the rules they rest on.
 public class TutorialTests
 {
-    // The player's output cut at each echoed command: [i] is the i-th command with what it printed.
-    static string[] Steps(string script, string data) => Regex.Split(PlayerRun.Run(script, data), "^> ", RegexOptions.Multiline);
-
     static void Clean(string[] steps)
     {
         string all = string.Join("", steps);
@@ -20,7 +17,7 @@ public class TutorialTests
     public void FirstStartPlaysTheTutorialToTheClearPanelAndLaterStartsAtHome()
     {
         string data = PlayerRun.NewData();
-        var s = Steps("wait 10;click (Button)English;screen;click (Button)Exit;screen;click (Button)TabToStart;wait 3;" +
+        var s = PlayerRun.Steps("wait 10;click (Button)English;screen;click (Button)Exit;screen;click (Button)TabToStart;wait 3;" +
             "click (Button)Go;wait 1;click (Button)Go;wait 4;click (Button)Go;wait 3.5;click (Button)Go;wait 5;screen;" +
             "click (Button)Play;wait 3;screen", data);
         Assert.Contains("(Text)FooterEN", s[3]);
@@ -44,7 +41,7 @@ public class TutorialTests
     [Fact]
     public void TutorialDeathOpensItsGameOverRetryReplaysAndTheHomeButtonLeavesAfterTheFirstPlay()
     {
-        var s = Steps(Start + "wait 0.3;tap;wait 3;screen;click (Button)Retry;wait 3;screen", PlayerRun.NewData());
+        var s = PlayerRun.Steps(Start + "wait 0.3;tap;wait 3;screen;click (Button)Retry;wait 3;screen", PlayerRun.NewData());
         Assert.Contains("[audio] 05_die", s[7]);
         Assert.Contains("Panel_TutorialGameOver", s[8]);
         Assert.Contains("(Text)Challenge_EN text=\"1st\"\n      (Button)Retry", s[8]);
@@ -54,7 +51,7 @@ public class TutorialTests
         Assert.DoesNotContain("Panel_TutorialGameOver", s[11]);
         Clean(s);
 
-        var h = Steps("wait 10;click (Button)Setting;click (Button)Tutorial;wait 5;screen;click (Button)TabToStart;" +
+        var h = PlayerRun.Steps("wait 10;click (Button)Setting;click (Button)Tutorial;wait 5;screen;click (Button)TabToStart;" +
             "wait 0.3;click (Button)Home;wait 3;screen", PlayerRun.NewData(Saves.Player()));
         Assert.Contains("(Text)Stage text=\"Tutorial\"", h[5]);
         Assert.Contains("(Button)Home [button]", h[5]);
@@ -68,7 +65,7 @@ public class TutorialTests
     [Fact]
     public void GuidePopupHoldsTheGameUntilGoAndDialogPopupClosesAfterTwoSeconds()
     {
-        var s = Steps(Start + "wait 3;screen;wait 5;screen;click (Button)Go;wait 0.2;screen;wait 1;click (Button)Go;" +
+        var s = PlayerRun.Steps(Start + "wait 3;screen;wait 5;screen;click (Button)Go;wait 0.2;screen;wait 1;click (Button)Go;" +
             "wait 1.2;screen;wait 1.6;screen;wait 0.3;screen", PlayerRun.NewData());
         string paused = s[6].Substring(0, s[6].IndexOf("UI\n"));
         Assert.Contains("scale 0", paused);
@@ -90,7 +87,7 @@ public class TutorialTests
     public void JapaneseChoiceIsFollowedAndKeptAcrossARestart()
     {
         string data = PlayerRun.NewData();
-        var s = Steps("wait 10;click (Button)Japanese;screen;click (Button)Exit;screen;click (Button)TabToStart;wait 3;screen", data);
+        var s = PlayerRun.Steps("wait 10;click (Button)Japanese;screen;click (Button)Exit;screen;click (Button)TabToStart;wait 3;screen", data);
         Assert.Contains("(Text)FooterJP", s[3]);
         Assert.DoesNotContain("FooterEN", s[3]);
         Assert.Contains("(Image)JP", s[5]);

@@ -46,6 +46,7 @@ public static class Program
             Console.WriteLine("> " + line.Trim());
             Command(words);
         }
+        Host.Quit();
         return 0;
     }
 

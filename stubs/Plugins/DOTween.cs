@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, OutQuad }
+    public enum Ease { Linear, OutQuad }
 
     public delegate void TweenCallback();
 
@@ -21,13 +21,6 @@ namespace DG.Tweening
         internal TweenCallback m_OnComplete;
         internal Func<Action<float>> m_Setup;        // reads the start value on the first step
         Action<float> m_Apply;
-
-        public void Kill(bool complete = false)
-        {
-            if (!m_Active) return;
-            m_Active = false;
-            if (complete) { Apply(1); if (m_OnComplete != null) m_OnComplete(); }
-        }
 
         void Apply(float t)
         {
@@ -62,11 +55,11 @@ namespace DG.Tweening
             return t;
         }
 
-        internal static int Kill(UnityEngine.Object target, bool complete)
+        internal static int Kill(UnityEngine.Object target)
         {
             int n = 0;
-            foreach (var t in s_Tweens.ToArray())
-                if (t.m_Active && ReferenceEquals(t.m_Target, target)) { t.Kill(complete); n++; }
+            foreach (var t in s_Tweens)
+                if (t.m_Active && ReferenceEquals(t.m_Target, target)) { t.m_Active = false; n++; }
             s_Tweens.RemoveAll(t => !t.m_Active);
             return n;
         }
@@ -85,16 +78,16 @@ namespace DG.Tweening
 
     public static class TweenSettingsExtensions
     {
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.m_Ease = ease == Ease.Unset ? Ease.OutQuad : ease; return t; }
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.m_Ease = ease; return t; }
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.m_Unscaled = isIndependentUpdate; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.m_OnComplete = action; return t; }
     }
 
     public static class ShortcutExtensions
     {
-        public static int DOKill(this Component target, bool complete = false)
+        public static int DOKill(this Component target)
         {
-            return TweenManager.Kill(target, complete);
+            return TweenManager.Kill(target);
         }
 
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
@@ -106,16 +99,12 @@ namespace DG.Tweening
             });
         }
 
-        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
+        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration)
         {
             return TweenManager.Add(target, duration, () =>
             {
                 Vector2 from = target.anchoredPosition;
-                return t =>
-                {
-                    Vector2 v = from + (endValue - from) * t;
-                    target.anchoredPosition = snapping ? new Vector2(Mathf.Round(v.x), Mathf.Round(v.y)) : v;
-                };
+                return t => target.anchoredPosition = from + (endValue - from) * t;
             });
         }
 

@@ -31,8 +31,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward
     {
-        public string Type;
-        public double Amount;
     }
 
     public static class MobileAds
@@ -124,7 +122,7 @@ namespace GoogleMobileAds.Api
 
         public void Show(Action<Reward> userRewardEarnedCallback)
         {
-            Show("rewarded", () => { if (userRewardEarnedCallback != null) userRewardEarnedCallback(new Reward { Type = "reward", Amount = 1 }); });
+            Show("rewarded", () => { if (userRewardEarnedCallback != null) userRewardEarnedCallback(new Reward()); });
         }
     }
 }

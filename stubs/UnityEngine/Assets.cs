@@ -1,6 +1,6 @@
 // Stand-in for Unity's asset classes (Unity is not on this machine): ScriptableObject, TextAsset, Texture2D
 // (size from a PNG header; pixels kept in memory, blank white until set), Sprite, Font, AudioClip (length
-// from a WAV header), Mesh, Material (per-name colours, texture offsets/scales), Shader, RenderSettings
+// from a WAV header), Mesh, Material (its texture and texture offsets), Shader, RenderSettings
 // and Graphics.
 // Nothing is drawn.
 using System;
@@ -23,13 +23,12 @@ namespace UnityEngine
     {
         byte[] m_Bytes;
         internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
-        public byte[] bytes { get { return (byte[])m_Bytes.Clone(); } }
         // UTF-8, without a byte-order mark.
         public string text { get { return new UTF8Encoding(false).GetString(m_Bytes).TrimStart('\uFEFF'); } }
     }
 
     public enum TextureFormat { RGBA32 = 4 }
-    public enum SpriteMeshType { FullRect, Tight }
+    public enum SpriteMeshType { Tight = 1 }
 
     public class Texture : Object
     {
@@ -99,22 +98,15 @@ namespace UnityEngine
 
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }      // in pixels from the rect's bottom left, as Unity
         public float pixelsPerUnit { get; private set; }
-        public Vector4 border { get; private set; }
 
-        // pivot is given relative to the rect (0..1).
+        // Nothing is drawn: of the cut, only the rect and the pixels per unit are kept (Image.SetNativeSize).
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType, Vector4 border)
         {
             if (texture == null)
                 return null;
-            return new Sprite
-            {
-                texture = texture, rect = rect, pixelsPerUnit = pixelsPerUnit, border = border,
-                pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), name = texture.name
-            };
+            return new Sprite { rect = rect, pixelsPerUnit = pixelsPerUnit, name = texture.name };
         }
     }
 
@@ -202,10 +194,8 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
         Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
         Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
-        Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
 
         [NonSerialized] internal Renderer m_Owner;     // the renderer whose own copy this is
 
@@ -214,18 +204,17 @@ namespace UnityEngine
         {
             shader = source.shader;
             name = source.name;
-            m_Colors = new Dictionary<string, Color>(source.m_Colors);
             m_Textures = new Dictionary<string, Texture>(source.m_Textures);
             m_Offsets = new Dictionary<string, Vector2>(source.m_Offsets);
-            m_Scales = new Dictionary<string, Vector2>(source.m_Scales);
         }
 
         public Shader shader { get; set; }
 
-        // Unset properties read as Unity's defaults: white, no texture, offset 0, scale 1.
-        public Color color { get { Color c; return m_Colors.TryGetValue("_Color", out c) ? c : Color.white; } set { SetColor("_Color", value); } }
-        public void SetColor(string name, Color value) { m_Colors[name] = value; }
+        // Nothing is drawn and nothing reads them back: colours and texture scales are not kept.
+        public void SetColor(string name, Color value) { }
+        public void SetTextureScale(string name, Vector2 value) { }
 
+        // Unset properties read as Unity's defaults: no texture, offset 0.
         public Texture mainTexture
         {
             get { Texture t; return m_Textures.TryGetValue("_MainTex", out t) ? t : null; }
@@ -233,15 +222,13 @@ namespace UnityEngine
         }
 
         public Vector2 mainTextureOffset { get { Vector2 v; return m_Offsets.TryGetValue("_MainTex", out v) ? v : Vector2.zero; } }
-        public Vector2 mainTextureScale { get { Vector2 v; return m_Scales.TryGetValue("_MainTex", out v) ? v : Vector2.one; } }
         public void SetTextureOffset(string name, Vector2 value) { m_Offsets[name] = value; }
-        public void SetTextureScale(string name, Vector2 value) { m_Scales[name] = value; }
 
         // Instantiate's copy must not share the property tables.
         internal override void OnCloned(Object original)
         {
             var m = new Material((Material)original);
-            m_Colors = m.m_Colors; m_Textures = m.m_Textures; m_Offsets = m.m_Offsets; m_Scales = m.m_Scales;
+            m_Textures = m.m_Textures; m_Offsets = m.m_Offsets;
             m_Owner = null;
         }
     }

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Camera (Unity is not on this machine): Camera.main (the first enabled camera
-// on an active object tagged MainCamera, as Unity) and the screen/world conversions for an orthographic
-// camera (orthographicSize, Screen's aspect) or a perspective one (fieldOfView), through its transform.
+// on an active object tagged MainCamera, as Unity) and ScreenToWorldPoint for an orthographic camera
+// (orthographicSize, Screen's aspect) or a perspective one (fieldOfView), through its transform.
 using System;
 
 namespace UnityEngine
@@ -11,7 +11,6 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
         public float aspect => (float)Screen.width / Screen.height;
 
         public static Camera main
@@ -36,14 +35,6 @@ namespace UnityEngine
             float h = HalfHeight(p.z);
             var local = new Vector3((p.x / Screen.width * 2f - 1f) * h * aspect, (p.y / Screen.height * 2f - 1f) * h, p.z);
             return transform.position + transform.rotation * local;
-        }
-
-        public Vector3 WorldToScreenPoint(Vector3 w)
-        {
-            Vector3 local = Quaternion.Inverse(transform.rotation) * (w - transform.position);
-            float h = HalfHeight(local.z);
-            if (h == 0f) h = 1e-6f;
-            return new Vector3((local.x / (h * aspect) + 1f) / 2f * Screen.width, (local.y / h + 1f) / 2f * Screen.height, local.z);
         }
 
         // Whether a world box (center, half extents in x/y) is in view; Host's renderer visibility.

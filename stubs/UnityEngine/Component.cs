@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Component, Behaviour, MonoBehaviour and Coroutine (Unity is not on this
 // machine). A component goes live (Awake once, then OnEnable while enabled) when its object is active in
 // a scene; messages are found by name (Host.Send). Coroutines run in Host's frame after Update: yield
-// null, WaitForSeconds (scaled time), nested IEnumerator or Coroutine, and E2's IAsyncYield (WWW); they stop with their object (destroyed or deactivated).
+// null, WaitForSeconds (scaled time), nested IEnumerator or Coroutine, and IAsyncYield (WWW); they stop
+// with their object (destroyed or deactivated).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,19 +17,10 @@ namespace UnityEngine
         public GameObject gameObject => m_GameObject;
         public Transform transform => m_GameObject.transform;
         public override string name { get => m_GameObject.name; set => m_GameObject.name = value; }
-        public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
 
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>() => m_GameObject.GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => m_GameObject.GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-
-        public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
 
         internal virtual bool IsEnabled => true;
 
@@ -85,7 +77,7 @@ namespace UnityEngine
             m_GameObject.m_Components.Remove(this);
         }
 
-        // Hooks for the engine's own components (E2's leaf types): the life events above without
+        // Hooks for the engine's own components (the leaf types): the life events above without
         // reflection, and OnEngineFrame once a frame (after LateUpdate) while live and enabled.
         internal virtual void OnEngineAwake() { }
         internal virtual void OnEngineEnable() { }
@@ -141,19 +133,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var c in Host.s_Coroutines)
-                if (c.m_Owner == this && c.m_Root == routine)
-                    c.m_Done = true;
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.m_Owner == this)
-                routine.m_Done = true;
-        }
-
         public void StopAllCoroutines()
         {
             foreach (var c in Host.s_Coroutines)
@@ -165,7 +144,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour m_Owner;
-        internal readonly IEnumerator m_Root;
         readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         object m_Wait;
         double m_ResumeAt;
@@ -175,7 +153,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_Owner = owner;
-            m_Root = routine;
             m_Stack.Push(routine);
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for Unity's leaf components (Unity is not on this machine): AudioSource (prints `[audio] NAME`
 // when a clip starts and `[audio-stop] NAME` when a playing clip is stopped; plays for the clip's length
-// in unscaled simulated time unless looping), Animator and Animation (state only), ParticleSystem,
+// in unscaled simulated time unless looping), Animator (its parameters drive nothing: the placeholder art
+// has no animation clips), Animation (playing state only), ParticleSystem,
 // Renderer/SpriteRenderer/MeshRenderer (materials copied on first access, as Unity) and MeshFilter.
 using System;
 using System.Collections.Generic;
@@ -39,15 +40,9 @@ namespace UnityEngine
 
     public sealed class Animator : Behaviour
     {
-        [NonSerialized] Dictionary<string, int> m_Ints;
         public float speed { get; set; } = 1f;
 
-        public void SetInteger(string name, int value) { (m_Ints ?? (m_Ints = new Dictionary<string, int>()))[name] = value; }
-        public int GetInteger(string name)
-        {
-            int v;
-            return m_Ints != null && m_Ints.TryGetValue(name, out v) ? v : 0;
-        }
+        public void SetInteger(string name, int value) { }
     }
 
     // The placeholder art has no clips: an Animation plays (its looping clip) from Play, or from being
@@ -88,9 +83,6 @@ namespace UnityEngine
         [SerializeField] Material[] m_Materials;
 
         public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
-        // Whether it was in the main camera's view at the host's last check (Host sends OnBecameVisible /
-        // OnBecameInvisible as that changes).
-        public bool isVisible { get { return Host.IsVisible(this); } }
 
         // A renderer of the placeholder art has one material slot holding the engine's default material.
         internal virtual string DefaultMaterial { get { return "Default-Material"; } }

@@ -15,7 +15,6 @@ namespace UnityEngine
         public static float unscaledTime => (float)s_unscaledTime;
         public static float unscaledDeltaTime => s_unscaledDeltaTime;
         public static float fixedDeltaTime { get; set; } = Host.FrameTime;
-        public static float realtimeSinceStartup => (float)s_unscaledTime;
         public static int frameCount => s_frameCount;
         public static float timeScale
         {
@@ -35,18 +34,14 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine("[log] " + message); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Console.WriteLine("[warning] " + message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.WriteLine("[error] " + message); }
-        public static void LogError(object message, Object context) { LogError(message); }
         // One line on standard output; the stack goes to standard error for whoever debugs.
         public static void LogException(Exception e)
         {
             Console.WriteLine("[exception] " + e.GetType().Name + ": " + e.Message);
             Console.Error.WriteLine(e);
         }
-        public static void LogException(Exception e, Object context) { LogException(e); }
     }
 
     public static class Screen
@@ -58,29 +53,18 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static string dataPath => Host.DataPath;
-        public static string persistentDataPath => Host.PersistentDataPath;
         public static NetworkReachability internetReachability => Host.Reachability;
         public static RuntimePlatform platform => Host.Platform;
         public static SystemLanguage systemLanguage => Host.Language;
         public static void OpenURL(string url) { Console.WriteLine("[url] " + url); }
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-        LinuxPlayer = 13, LinuxEditor = 16
-    }
-    public enum SystemLanguage
-    {
-        Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Spanish = 34,
-        ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42
-    }
-    public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+    public enum NetworkReachability { NotReachable = 0, ReachableViaLocalAreaNetwork = 2 }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
+    public enum SystemLanguage { English = 10, Japanese = 22 }
+    public enum ThreadPriority { Normal = 2 }
+    public enum ScreenOrientation { LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum Space { World, Self }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
@@ -94,7 +78,7 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    // E2's WWW (or anything a coroutine can wait on) implements this: the coroutine resumes once IsDone.
+    // WWW (or anything a coroutine can wait on) implements this: the coroutine resumes once IsDone.
     internal interface IAsyncYield
     {
         bool IsDone { get; }

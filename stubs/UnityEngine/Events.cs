@@ -13,8 +13,6 @@ namespace UnityEngine.Events
     {
         internal List<Delegate> m_Calls = new List<Delegate>();
 
-        public void RemoveAllListeners() { m_Calls.Clear(); }
-
         // Instantiate's copy: as in Unity, listeners added at run time are not copied.
         internal UnityEventBase Copy()
         {
@@ -27,7 +25,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { m_Calls.Add(call); }
-        public void RemoveListener(UnityAction call) { m_Calls.Remove(call); }
         public void Invoke()
         {
             foreach (var d in m_Calls.ToArray())
@@ -38,7 +35,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { m_Calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { m_Calls.Remove(call); }
         public void Invoke(T0 arg0)
         {
             foreach (var d in m_Calls.ToArray())

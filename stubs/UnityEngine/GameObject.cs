@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.GameObject (Unity is not on this machine): components (a Transform first),
 // activeSelf/activeInHierarchy with Awake/OnEnable/OnDisable as objects go live or not, Find (active
-// scene objects, by name or path), GetComponent(s)(InChildren), AddComponent, SendMessage.
+// scene objects, by name or path), GetComponent, GetComponent(s)InChildren, AddComponent, SendMessage.
 // A prefab asset (GameObject.CreateAsset, used by Resources) is never live: no messages, not found.
 using System;
 using System.Collections.Generic;
@@ -13,15 +13,9 @@ namespace UnityEngine
         internal readonly List<Component> m_Components = new List<Component>();
         internal bool m_ActiveSelf = true;
         internal bool m_IsAsset;
-        internal bool m_DontDestroyOnLoad;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (var t in components)
-                AddComponent(t);
-        }
 
         internal GameObject(string name, bool rect, bool asset = false)
         {
@@ -33,7 +27,7 @@ namespace UnityEngine
             Host.s_Objects.Add(this);
         }
 
-        // For Resources (E2): an object of a prefab asset, under parent (an asset object) if given. Objects
+        // For Resources: an object of a prefab asset, under parent (an asset object) if given. Objects
         // below an asset root are assets too: build the tree (SetParent) before adding components.
         internal static GameObject CreateAsset(string name, Transform parent = null)
         {
@@ -165,34 +159,22 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>() => Collect<T>(false, true);
-        public Component[] GetComponents(Type type) => Array.ConvertAll(Collect(type, false, true).ToArray(), o => (Component)o);
-
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive)
         {
-            var all = Collect<T>(true, includeInactive);
+            var all = Collect<T>(includeInactive);
             return all.Length > 0 ? all[0] : default;
         }
-        public T[] GetComponentsInChildren<T>() => Collect<T>(true, false);
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => Collect<T>(true, includeInactive);
+        public T[] GetComponentsInChildren<T>() => Collect<T>(false);
+        public T[] GetComponentsInChildren<T>(bool includeInactive) => Collect<T>(includeInactive);
 
-        T[] Collect<T>(bool children, bool includeInactive)
+        // The components of that type on this object and below it (parents first).
+        T[] Collect<T>(bool includeInactive)
         {
-            var list = Collect(typeof(T), children, includeInactive);
+            var list = new List<object>();
+            AddInChildren(typeof(T), includeInactive, list);
             var result = new T[list.Count];
             for (int i = 0; i < list.Count; i++) result[i] = (T)list[i];
             return result;
-        }
-
-        List<object> Collect(Type type, bool children, bool includeInactive)
-        {
-            var list = new List<object>();
-            if (children) AddInChildren(type, includeInactive, list);
-            else
-                foreach (var c in m_Components)
-                    if (!c.m_Destroyed && type.IsInstanceOfType(c)) list.Add(c);
-            return list;
         }
 
         void AddInChildren(Type type, bool includeInactive, List<object> list)
@@ -206,9 +188,7 @@ namespace UnityEngine
         }
 
         // ---- messages ----
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool received = false;

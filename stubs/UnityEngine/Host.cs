@@ -6,24 +6,24 @@
 // coroutines, LateUpdate, TweenStep, the engine components' OnEngineFrame and renderer visibility
 // (OnBecameVisible/OnBecameInvisible), then the objects Destroy()ed this frame go.
 //
-// Hooks for E2's files and the player (internal unless marked public):
+// Hooks for the engine's files and the player (internal unless marked public):
 // - Host.SceneObjects() (public): every live scene object, prefab assets excluded. Host.s_Objects: all
 //   GameObjects (assets too); Host.s_Components: every component but Transforms, in creation order.
 // - GameObject.CreateAsset(name, parent): an object of a prefab asset (never live: no Awake/Update, not
 //   found by Find; Instantiate makes the live copy). Objects SetParent under an asset are assets too.
-// - GameObject.m_DontDestroyOnLoad (set on roots by DontDestroyOnLoad); Host.DestroySceneObjects():
-//   destroys at once every scene root not so marked (what SceneManager.LoadScene does before SceneBuilder).
+// - Host.DestroySceneObjects(): destroys at once every scene root (what SceneManager.LoadScene does before
+//   SceneBuilder).
 // - Host.PointerOverUI: the UI object under the pointer while a Click is in progress, else null
 //   (EventSystem.IsPointerOverGameObject reads it).
-// - IAsyncYield (Core.cs): E2's WWW implements it; a coroutine yielding it resumes once IsDone (while one
+// - IAsyncYield (Core.cs): WWW implements it; a coroutine yielding it resumes once IsDone (while one
 //   waits, a frame takes up to FrameTime of real time, so a request has time to finish).
 // - Component (Component.cs): OnEngineAwake/Enable/Disable/Destroy/Frame hooks and CopyFrom (Instantiate's
 //   copy); Object.OnCloned for non-GameObject objects Instantiate copies. Instantiate copies fields as
 //   Unity: Objects of the copied tree remapped, other Objects shared, List/arrays/[Serializable] game
 //   classes copied, UnityEventBase through its Copy(), delegates and [NonSerialized] fields not copied,
 //   other references (Dictionary...) shared. Fields of private state are copied too (not only serialized).
-// - Host.IsVisible(renderer): whether a Renderer was in the main camera's view at its last check (bounds:
-//   transform position, half the lossy scale).
+// - Renderer visibility: whether a Renderer is in the main camera's view (bounds: transform position, half
+//   the lossy scale), checked at the end of each frame.
 // - Host.Send/SendAll/Call: message dispatch by name (private or public methods of any MonoBehaviour).
 // - Camera.main needs the tag "MainCamera" (as Unity).
 using System;
@@ -63,6 +63,14 @@ namespace UnityEngine
             foreach (var go in s_Objects.ToArray())
                 if (!go.m_Destroyed && !go.IsAsset)
                     yield return go;
+        }
+
+        // The player quits: OnApplicationQuit to every live behaviour, as Unity sends it.
+        public static void Quit()
+        {
+            foreach (var mb in s_Behaviours.ToArray())
+                if (!mb.m_Destroyed && !mb.m_GameObject.IsAsset)
+                    Call(mb, "OnApplicationQuit");
         }
 
         // A new component (AddComponent, Instantiate).
@@ -250,8 +258,6 @@ namespace UnityEngine
             }
         }
 
-        internal static bool IsVisible(Component renderer) => s_Visible.TryGetValue(renderer, out bool v) && v;
-
         static void EndOfFrame()
         {
             for (int i = s_DelayedDestroys.Count - 1; i >= 0; i--)
@@ -275,11 +281,11 @@ namespace UnityEngine
                     if (c.m_Destroyed) s_Visible.Remove(c);
         }
 
-        // Destroys now every scene root not marked DontDestroyOnLoad (scene change).
+        // Destroys now every scene root (scene change).
         internal static void DestroySceneObjects()
         {
             foreach (var go in SceneObjects())
-                if (go.transform.m_Parent == null && !go.m_DontDestroyOnLoad)
+                if (go.transform.m_Parent == null)
                     Guard(go.DestroyNow);
         }
 
@@ -287,9 +293,7 @@ namespace UnityEngine
         // and physics state, seeds Random again.
         public static void Reset()
         {
-            foreach (var go in SceneObjects())
-                if (go.transform.m_Parent == null)
-                    Guard(go.DestroyNow);
+            DestroySceneObjects();
             s_Objects.RemoveAll(go => go.m_Destroyed);
             s_Components.RemoveAll(c => c.m_Destroyed);
             s_Behaviours.RemoveAll(c => c.m_Destroyed);

@@ -5,15 +5,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public struct Touch
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -57,11 +54,11 @@ namespace UnityEngine
             PointerFrame f = s_Queue.Dequeue();
             if (f.Drag)
                 return f;
-            s_Touches = new[] { new Touch { fingerId = 0, position = f.Position, phase = f.Phase, tapCount = 1, deltaTime = Time.deltaTime } };
+            s_Touches = new[] { new Touch { fingerId = 0, position = f.Position, phase = f.Phase } };
             s_MousePosition = new Vector3(f.Position.x, f.Position.y, 0f);
             s_Down = f.Phase == TouchPhase.Began;
             s_Up = f.Phase == TouchPhase.Ended;
-            s_Held = f.Phase != TouchPhase.Ended && f.Phase != TouchPhase.Canceled;
+            s_Held = f.Phase != TouchPhase.Ended;
             return f;
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Object (Unity is not on this machine): names, Unity's null rule (a destroyed
 // object == null), Instantiate (deep copy of a GameObject tree), Destroy at the end of the frame,
-// DontDestroyOnLoad, FindObjectOfType(s).
+// FindObjectsOfType.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -37,22 +37,12 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => Alive(o);
 
         // ---- Instantiate ----
-        public static Object Instantiate(Object original) => Clone(original, null, false, null);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, null);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) =>
-            Clone(original, parent, instantiateInWorldSpace, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            Clone(original, null, false, (position, rotation));
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) =>
-            Clone(original, parent, false, (position, rotation));
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldSpace) where T : Object =>
-            (T)Clone(original, parent, worldSpace, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            (T)Clone(original, null, false, (position, rotation));
+        public static Object Instantiate(Object original) => Clone(original, null);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent);
 
-        static Object Clone(Object original, Transform parent, bool worldSpace, (Vector3, Quaternion)? pose)
+        // Without a parent the copy takes the original's world pose; under one, its local values.
+        static Object Clone(Object original, Transform parent)
         {
             if (!Alive(original))
                 throw new ArgumentException("The Object you want to instantiate is null.");
@@ -70,20 +60,12 @@ namespace UnityEngine
             GameObject root = CopyTree(source, map);
             root.name = source.name + "(Clone)";
             Transform t = root.transform, st = source.transform;
-            if (pose.HasValue)
+            t.SetParent(parent, false);
+            if (parent == null)
             {
-                t.SetParent(parent, false);
-                t.position = pose.Value.Item1;
-                t.rotation = pose.Value.Item2;
-            }
-            else if (parent == null || worldSpace)
-            {
-                t.SetParent(parent, false);
                 t.position = st.position;
                 t.rotation = st.rotation;
             }
-            else
-                t.SetParent(parent, false);
             var pairs = new List<KeyValuePair<object, object>>(map);
             foreach (var pair in pairs)
                 if (pair.Key is Component sc)
@@ -198,21 +180,7 @@ namespace UnityEngine
         // Runs the end of the object's life: OnDisable/OnDestroy and unlinking for scene objects.
         internal virtual void DestroyNow() { m_Destroyed = true; }
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null)
-                go.transform.root.gameObject.m_DontDestroyOnLoad = true;
-        }
-
         // ---- Find ----
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (var o in FindObjectsOfType(type))
-                return o;
-            return null;
-        }
         public static T[] FindObjectsOfType<T>() where T : Object => Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
         // Active scene objects only, as Unity.
         public static Object[] FindObjectsOfType(Type type)

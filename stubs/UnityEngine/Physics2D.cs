@@ -1,10 +1,10 @@
 // Stand-in for Unity's 2D physics (Unity is not on this machine). Each fixed step (Host) moves the
 // simulated dynamic Rigidbody2Ds (gravity and forces; no collision response) and then checks every pair
-// of enabled BoxCollider2D/CircleCollider2D on live objects, at least one a trigger: a pair that starts
-// to overlap sends OnTriggerEnter2D(other) to the MonoBehaviours of both objects, one that stops (or whose
-// collider goes away) OnTriggerExit2D. Shapes are axis-aligned in world space: transform position and
-// lossy scale with the collider's offset and size/radius. Raycast finds the collider at a point (zero
-// direction) or the nearest one along the ray.
+// of enabled BoxCollider2Ds on live objects, at least one a trigger: a pair that starts to overlap sends
+// OnTriggerEnter2D(other) to the MonoBehaviours of both objects, one that stops (or whose collider goes
+// away) OnTriggerExit2D. Boxes are axis-aligned in world space: transform position and lossy scale with
+// the collider's offset and size. Raycast finds the collider at a point (zero direction) or the nearest
+// one along the ray.
 using System;
 using System.Collections.Generic;
 
@@ -14,8 +14,6 @@ namespace UnityEngine
     {
         public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
         static HashSet<(Collider2D, Collider2D)> s_Contacts = new HashSet<(Collider2D, Collider2D)>();
-
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => Raycast(origin, direction, float.PositiveInfinity);
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
         {
@@ -27,7 +25,7 @@ namespace UnityEngine
                 float t = c.Shape.Cast(origin, dir);
                 if (t < 0f || t > distance || t >= bestT) continue;
                 bestT = t;
-                best = new RaycastHit2D { collider = c, point = origin + dir * t, distance = t };
+                best = new RaycastHit2D { collider = c };
             }
             return best;
         }
@@ -120,42 +118,21 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; set; }
-        public Vector2 point { get; set; }
-        public float distance { get; set; }
-        public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : null;
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
-    // A collider's world shape: an axis-aligned box (half extents) or a circle (radius in Half.x).
+    // A collider's world shape: an axis-aligned box (center, half extents).
     internal struct Shape2D
     {
         public Vector2 Center, Half;
-        public bool Circle;
 
         public bool Overlaps(Shape2D o)
         {
-            if (Circle && o.Circle)
-                return (Center - o.Center).sqrMagnitude <= (Half.x + o.Half.x) * (Half.x + o.Half.x);
-            if (!Circle && !o.Circle)
-                return Math.Abs(Center.x - o.Center.x) <= Half.x + o.Half.x && Math.Abs(Center.y - o.Center.y) <= Half.y + o.Half.y;
-            Shape2D box = Circle ? o : this, circle = Circle ? this : o;
-            var closest = new Vector2(Mathf.Clamp(circle.Center.x, box.Center.x - box.Half.x, box.Center.x + box.Half.x),
-                Mathf.Clamp(circle.Center.y, box.Center.y - box.Half.y, box.Center.y + box.Half.y));
-            return (closest - circle.Center).sqrMagnitude <= circle.Half.x * circle.Half.x;
+            return Math.Abs(Center.x - o.Center.x) <= Half.x + o.Half.x && Math.Abs(Center.y - o.Center.y) <= Half.y + o.Half.y;
         }
 
-        // Distance along dir (unit, or zero: a point test) to the shape; -1 if missed, 0 if inside.
+        // Distance along dir (unit, or zero: a point test) to the box; -1 if missed, 0 if inside.
         public float Cast(Vector2 origin, Vector2 dir)
         {
-            if (Circle)
-            {
-                Vector2 m = origin - Center;
-                float c = m.sqrMagnitude - Half.x * Half.x;
-                if (c <= 0f) return 0f;
-                float b = Vector2.Dot(m, dir), disc = b * b - c;
-                return b > 0f || disc < 0f || dir == Vector2.zero ? -1f : -b - (float)Math.Sqrt(disc);
-            }
             float tMin = 0f, tMax = float.PositiveInfinity;
             for (int axis = 0; axis < 2; axis++)
             {
@@ -202,15 +179,6 @@ namespace UnityEngine
         internal override Shape2D Shape
         {
             get { Vector2 s = WorldScale; return new Shape2D { Center = WorldCenter, Half = new Vector2(size.x * s.x / 2f, size.y * s.y / 2f) }; }
-        }
-    }
-
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-        internal override Shape2D Shape
-        {
-            get { Vector2 s = WorldScale; return new Shape2D { Center = WorldCenter, Half = new Vector2(radius * Math.Max(s.x, s.y), 0f), Circle = true }; }
         }
     }
 

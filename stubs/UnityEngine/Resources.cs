@@ -1,8 +1,7 @@
 // Stand-in for UnityEngine.Resources (Unity is not on this machine): loads the files under
 // Host.DataPath/Resources by path (no extension, '/' separated, case-insensitive); the extension picks the
 // asset: .prefab (a text outline, see Prefab below) -> GameObject asset, .asset (type name line + JSON)
-// -> ScriptableObject, .csv/.txt/.json -> TextAsset, .png -> Texture2D (or Sprite), .wav -> AudioClip,
-// .ttf -> Font. A loaded asset is kept and the same object returned until unloaded.
+// -> ScriptableObject, .csv/.txt -> TextAsset, .png -> Texture2D, .wav -> AudioClip, .ttf -> Font. A loaded asset is kept and the same object returned until unloaded.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -14,13 +13,12 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        static readonly string[] s_Kinds = { ".prefab", ".asset", ".png", ".wav", ".ttf", ".csv", ".txt", ".json" };
+        static readonly string[] s_Kinds = { ".prefab", ".asset", ".png", ".wav", ".ttf", ".csv", ".txt" };
         static Dictionary<string, List<string>> s_Index;    // lower-case path without extension -> files
         static string s_IndexRoot;
         static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
-        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
         public static Object Load(string path, Type type)
         {
@@ -75,7 +73,7 @@ namespace UnityEngine
             {
                 case ".prefab": return t.IsAssignableFrom(typeof(GameObject));
                 case ".asset": return t == typeof(Object) || typeof(ScriptableObject).IsAssignableFrom(t);
-                case ".png": return t.IsAssignableFrom(typeof(Texture2D)) || t == typeof(Sprite);
+                case ".png": return t.IsAssignableFrom(typeof(Texture2D));
                 case ".wav": return t.IsAssignableFrom(typeof(AudioClip));
                 case ".ttf": return t.IsAssignableFrom(typeof(Font));
                 default: return t.IsAssignableFrom(typeof(TextAsset));
@@ -84,32 +82,22 @@ namespace UnityEngine
 
         static Object Get(string file, string kind, Type type)
         {
-            bool sprite = type == typeof(Sprite);
-            string cacheKey = sprite ? file + "|sprite" : file;
             Object o;
-            if (s_Loaded.TryGetValue(cacheKey, out o) && o != null)
+            if (s_Loaded.TryGetValue(file, out o) && o != null)
                 return type.IsInstanceOfType(o) ? o : null;
             string name = Path.GetFileNameWithoutExtension(file);
             switch (kind)
             {
                 case ".prefab": o = Prefab.Build(file); break;
                 case ".asset": o = ReadAsset(file, name); break;
-                case ".png":
-                    if (!sprite)
-                        o = Texture2D.FromPng(File.ReadAllBytes(file), name);
-                    else
-                    {
-                        var tex = (Texture2D)Get(file, kind, typeof(Texture2D));
-                        o = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100f, 0, SpriteMeshType.Tight, Vector4.zero);
-                    }
-                    break;
+                case ".png": o = Texture2D.FromPng(File.ReadAllBytes(file), name); break;
                 case ".wav": o = AudioClip.FromWav(File.ReadAllBytes(file), name); break;
                 case ".ttf": o = new Font(name); break;
                 default: o = new TextAsset(File.ReadAllBytes(file)) { name = name }; break;
             }
             if (o == null || !type.IsInstanceOfType(o))
                 return null;
-            s_Loaded[cacheKey] = o;
+            s_Loaded[file] = o;
             return o;
         }
 

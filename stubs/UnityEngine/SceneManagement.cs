@@ -1,15 +1,13 @@
 // Stand-in for UnityEngine.SceneManagement (Unity is not on this machine): LoadScene destroys the root
-// scene objects not marked DontDestroyOnLoad, then lets the host build the named scene
-// (Host.SceneBuilder) and raises sceneLoaded.
+// scene objects, then lets the host build the named scene (Host.SceneBuilder) and raises sceneLoaded.
 using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
-        public string name { get; internal set; }
     }
 
     public static class SceneManager
@@ -22,7 +20,7 @@ namespace UnityEngine.SceneManagement
             if (Host.SceneBuilder != null)
                 Host.SceneBuilder(sceneName);
             if (sceneLoaded != null)
-                sceneLoaded(new Scene { name = sceneName }, LoadSceneMode.Single);
+                sceneLoaded(new Scene(), LoadSceneMode.Single);
         }
     }
 }

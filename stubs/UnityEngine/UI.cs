@@ -46,7 +46,7 @@ namespace UnityEngine.UI
             var rt = transform as RectTransform;
             if (m_Sprite != null && rt != null)
             {
-                rt.anchorMax = rt.anchorMin;
+                rt.m_AnchorMax = rt.m_AnchorMin;
                 rt.sizeDelta = new Vector2(m_Sprite.rect.width, m_Sprite.rect.height) * (100f / m_Sprite.pixelsPerUnit);
             }
         }
@@ -68,7 +68,7 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour
     {
-        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+        public enum Transition { None, ColorTint, SpriteSwap }
 
         [SerializeField] bool m_Interactable = true;
         [SerializeField] Transition m_Transition = Transition.ColorTint;
