@@ -17,7 +17,7 @@ public class GameTests
     static string[] Play(string script, string data = null, int card = 1)
     {
         var steps = PlayerRun.Steps($"wait 10;click Home_Stage {card};wait 5;{script}", data ?? PlayerRun.NewData(Saves.Player()));
-        Assert.DoesNotMatch(@"\[(error|exception)\]", string.Join("", steps));
+        PlayerRun.Clean(steps);
         return steps;
     }
 

@@ -8,8 +8,6 @@ public class HomeTests
 {
     static int Count(string text, string part) => Regex.Matches(text, Regex.Escape(part)).Count;
 
-    static void Clean(string[] steps) => Assert.DoesNotMatch(@"\[(error|exception)\]", string.Join("", steps));
-
     [Fact]
     public void HomeShowsACardPerStageInItsStateAndTheLockWindow()
     {
@@ -26,7 +24,7 @@ public class HomeTests
         Assert.Contains("(Button)CloseLockWindow [button]", s[4]);
         Assert.Contains("[audio] 17_slide", s[6]);
         Assert.DoesNotContain("(Image)LockWindow", s[7]);
-        Clean(s);
+        PlayerRun.Clean(s);
     }
 
     [Fact]
@@ -48,7 +46,7 @@ public class HomeTests
         Assert.Contains("(Image)Background_Default", s[12]);
         Assert.DoesNotContain("Panel_Setting", s[12]);
         Assert.Contains("(Text)Stage text=\"Tutorial\"", s[16]);
-        Clean(s);
+        PlayerRun.Clean(s);
     }
 
     [Fact]
@@ -71,7 +69,7 @@ public class HomeTests
         Assert.Contains("Panel_Home", s[14]);
         Assert.Contains("(Text)Coin text=\"55\"", s[14]);
         Assert.Contains("[audio] game_music02", s[17]);
-        Clean(s);
+        PlayerRun.Clean(s);
     }
 
     [Fact]
@@ -91,8 +89,8 @@ public class HomeTests
         Assert.Equal(3, Count(s[2], "  Got\n"));
         Assert.Matches("Sky Walk\"\n *\\(Image\\)Selected", s[4]);
         Assert.Equal(2, Count(s[4], "(Button)Audition_JP [button]"));
-        Clean(first);
-        Clean(s);
+        PlayerRun.Clean(first);
+        PlayerRun.Clean(s);
     }
 
     [Fact]

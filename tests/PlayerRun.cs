@@ -33,4 +33,8 @@ public static class PlayerRun
 
     // The output cut at each echoed command: [i] is the i-th command with what it printed.
     public static string[] Steps(string script, string data) => Regex.Split(Run(script, data), "^> ", RegexOptions.Multiline);
+
+    // No error or exception was logged, and every button or object a command named was there.
+    public static void Clean(string[] steps) =>
+        Xunit.Assert.DoesNotMatch(@"\[(error|exception)\]|\[player\] no ", string.Join("", steps));
 }

@@ -5,12 +5,6 @@ using Xunit;
 // Jobs 2 (first-start tutorial) and 3 (tutorial game over, the tutorial's Home button), and the rules they rest on.
 public class TutorialTests
 {
-    static void Clean(string[] steps)
-    {
-        string all = string.Join("", steps);
-        Assert.DoesNotMatch(@"\[(error|exception)\]|\[player\] no ", all);
-    }
-
     const string Start = "wait 10;click (Button)English;click (Button)Exit;click (Button)TabToStart;";
 
     [Fact]
@@ -29,13 +23,13 @@ public class TutorialTests
         Assert.Contains("FirstPlayTutorial=0", File.ReadAllText(Path.Combine(data, "PlayerPrefs.txt")));
         Assert.Contains("Scene loaded CHomeSceneLoading", s[17]);
         Assert.Contains("Panel_Home", s[19]);
-        Clean(s);
+        PlayerRun.Clean(s);
 
         string again = PlayerRun.Run("wait 10;screen", data);
         Assert.Contains("Scene loaded CHomeSceneLoading", again);
         Assert.DoesNotContain("Panel_LanguageChoice", again);
         Assert.DoesNotContain("CGameSceneLoading", again);
-        Clean(new[] { again });
+        PlayerRun.Clean(new[] { again });
     }
 
     [Fact]
@@ -49,7 +43,7 @@ public class TutorialTests
         Assert.Contains("Panel_Tutorial_Tap", s[11]);
         Assert.Contains("(Text)Challenge_EN text=\"2nd\"", s[11]);
         Assert.DoesNotContain("Panel_TutorialGameOver", s[11]);
-        Clean(s);
+        PlayerRun.Clean(s);
 
         var h = PlayerRun.Steps("wait 10;click (Button)Setting;click (Button)Tutorial;wait 5;screen;click (Button)TabToStart;" +
             "wait 0.3;click (Button)Home;wait 3;screen", PlayerRun.NewData(Saves.Player()));
@@ -57,7 +51,7 @@ public class TutorialTests
         Assert.Contains("(Button)Home [button]", h[5]);
         Assert.Contains("Scene loaded CHomeSceneLoading", h[9]);
         Assert.Contains("Panel_Home", h[10]);
-        Clean(h);
+        PlayerRun.Clean(h);
     }
 
     // A guide popup holds the game (time stands, scale 0) with the mask on its points until Go;
@@ -79,7 +73,7 @@ public class TutorialTests
         Assert.DoesNotContain("(Button)Go", s[15]);
         Assert.Contains("Text_En text=\"Great!\"", s[17]);
         Assert.DoesNotContain("Panel_Tutorial_Play", s[19]);
-        Clean(s);
+        PlayerRun.Clean(s);
     }
 
     // Japanese: the tutorial panels show their Japanese parts, and the choice is saved for the next start.
@@ -94,11 +88,11 @@ public class TutorialTests
         Assert.DoesNotContain("(Image)En", s[5]);
         Assert.Contains("      2\n        Text_JP", s[8]);
         Assert.DoesNotContain("Text_En", s[8]);
-        Clean(s);
+        PlayerRun.Clean(s);
 
         string again = PlayerRun.Run("wait 10;screen", data);
         Assert.Contains("Challenge_JP", again);
         Assert.DoesNotContain("Challenge_EN", again);
-        Clean(new[] { again });
+        PlayerRun.Clean(new[] { again });
     }
 }
