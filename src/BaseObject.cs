@@ -132,10 +132,13 @@ public abstract class BaseObject {
     /// <summary>
     /// InitObject must run first so that the transform and name exist before shader replacement and
     /// world registration. An object hidden by SetActive(false) before loading finished is
-    /// deactivated here.
+    /// deactivated here. A load that produced no object stops after InitObject.
     /// </summary>
     protected virtual void LoadObjectCompleted(string interim, Object asset) {
         InitObject();
+        if (m_pGameObject == null) {
+            return;
+        }
 
         DynamicShader.ReplaceUnSupportShader(m_pGameObject);
 

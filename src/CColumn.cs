@@ -83,6 +83,7 @@ public class CColumn : System.IDisposable
         if (m_Characters.ContainsKey(floor))
         {
             Debug.LogError("Exits " + (m_iComlumnIndex + 1));
+            enemy.DestroyObject(eObjectDestroyType.UnloadAll);
         }
         else
         {

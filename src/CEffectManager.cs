@@ -92,7 +92,8 @@ public class CEffectManager : Singleton<CEffectManager>
 
     public void Hide(string sName)
     {
-        CEffect effect = m_PoolManager.GetNotActive(sName);
+        List<CEffect> effects;
+        CEffect effect = m_PoolManager.data.TryGetValue(sName, out effects) ? effects.Find(p => p.m_bActive) : null;
         if (effect != null)
         {
             effect.SetActive(false);

@@ -49,7 +49,7 @@ public class CFSMMotion {
     {
 		if(m_eCurSate != newState)
         {
-			if(m_eCurSate != eCharacterState.None)
+			if(m_eCurSate != eCharacterState.None && m_theFSM.ContainsKey(m_eCurSate))
             {
                 m_theFSM[m_eCurSate].Exit();
             }

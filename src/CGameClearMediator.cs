@@ -120,7 +120,8 @@ public class CGameClearMediator : BaseMediator
         base.DestroyAll();
         m_FuniCollected.Clear();
 
-        m_wing.DestroyObject(eObjectDestroyType.UnloadAll);
+        if (m_wing != null)
+            m_wing.DestroyObject(eObjectDestroyType.UnloadAll);
         m_wing = null;
     }
 

@@ -29,8 +29,10 @@ public class CGameObject : BaseObject
         {
             Debug.LogError("Not found " + interim);
         }
-
-        m_pGameObject = Object.Instantiate(asset) as GameObject;
+        else
+        {
+            m_pGameObject = Object.Instantiate(asset) as GameObject;
+        }
         base.LoadObjectCompleted(interim, asset);
     }
 

@@ -72,7 +72,8 @@ public class CGameOverMediator : BaseMediator
     {
         base.DestroyAll();
 
-        m_wing.DestroyObject(eObjectDestroyType.UnloadAll);
+        if (m_wing != null)
+            m_wing.DestroyObject(eObjectDestroyType.UnloadAll);
         m_wing = null;
 
         Singleton<CAdManager>.Instance.OnRewardBasedVideoLoaded -= CheckButtonViewAd;

@@ -205,9 +205,11 @@ public class CHomeMusicComponent : IDisposable
         if (CWorld.eLanguage == eLanguageType.English)
         {
             m_ButtonAudion_EN.SetActive(true);
+            m_ButtonAudion_JP.SetActive(false);
         }
         else
         {
+            m_ButtonAudion_EN.SetActive(false);
             m_ButtonAudion_JP.SetActive(true);
         }
 

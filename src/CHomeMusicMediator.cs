@@ -98,10 +98,10 @@ public class CHomeMusicMediator : BaseMediator {
     }
 
     public override void Update() {
-        if (CanViewAd && !m_ButtonViewAd.Button.interactable) {
+        if (CanViewAd && Singleton<CAdManager>.Instance.IsLoadedBasedVideo() && !m_ButtonViewAd.Button.interactable) {
             m_ButtonViewAd.Button.interactable = true;
         }
-        if (CanViewAd && !m_BuyMusicNotEnough_ButtonViewAd.Button.interactable) {
+        if (CanViewAd && Singleton<CAdManager>.Instance.IsLoadedBasedVideo() && !m_BuyMusicNotEnough_ButtonViewAd.Button.interactable) {
             m_BuyMusicNotEnough_ButtonViewAd.Button.interactable = true;
         }
     }

@@ -270,6 +270,7 @@ public class CHomeSettingMediator : BaseMediator
         {
             Singleton<CWebviewManager>.Instance.OpenURL(url);
         }
+        www.Dispose();
     }
     #endregion
 

@@ -365,17 +365,22 @@ public class CHomeStageComponent : IDisposable
     private IEnumerator PlayEffectUnlock()
     {
         yield return new WaitForSeconds(2.75f);
-        Singleton<CEffectManager>.Instance.Create("FX_06", Vector3.zero, 1, m_pPanel.rectTransform, false, null);
-        CheckStatus();
+        if (m_pPanel != null)
+        {
+            Singleton<CEffectManager>.Instance.Create("FX_06", Vector3.zero, 1, m_pPanel.rectTransform, false, null);
+            CheckStatus();
+        }
         Singleton<CWorld>.Instance.iUnlockStage = -1;
     }
 
     private IEnumerator PlayEffectClear()
     {
         yield return new WaitForSeconds(2.75f);
-        Singleton<CEffectManager>.Instance.Create("FX_HomeStage_Clear", Vector3.zero, 2, m_pPanel.rectTransform, false, null);
+        if (m_pPanel != null)
+            Singleton<CEffectManager>.Instance.Create("FX_HomeStage_Clear", Vector3.zero, 2, m_pPanel.rectTransform, false, null);
         yield return new WaitForSeconds(0.3f);
-        CheckStatus();
+        if (m_pPanel != null)
+            CheckStatus();
         Singleton<CWorld>.Instance.iStageClear = -1;
     }
     #endregion

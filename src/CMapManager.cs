@@ -144,10 +144,10 @@ public class CMapManager : Singleton<CMapManager>
             floor = character.floor + 1;
         }
 
-        CCharacter c = m_Columns[comlumn].GetJumpCharacter(floor, false);
+        CCharacter c = comlumn < m_Columns.Count ? m_Columns[comlumn].GetJumpCharacter(floor, false) : null;
         if (c == null)
         {
-            if (character != null)
+            if (character != null && character.iComlumnIndex + 2 < m_Columns.Count)
             {
                 comlumn = character.iComlumnIndex + 2;
                 floor = character.floor;
@@ -236,7 +236,7 @@ public class CMapManager : Singleton<CMapManager>
         foreach (var c in characters)
         {
             string[] cut = c.Split(':');
-            if (cut.Length > 0)
+            if (cut.Length > 1)
             {
                 var key = int.Parse(cut[0]);
                 string value = cut[1].Trim();

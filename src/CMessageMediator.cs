@@ -9,6 +9,7 @@ public class CMessageMediator : BaseMediator
     }
 
     private Vector3 centertButtonPos = new Vector3(300,110,0);
+    private Vector2 m_Button1Pos;
     #endregion
 
     #region Field
@@ -40,6 +41,7 @@ public class CMessageMediator : BaseMediator
         base.InitComponent();
         m_Button1 = panel.GetElementBase("(Button)Button1") as ButtonUI;
         m_Button2 = panel.GetElementBase("(Button)Button2") as ButtonUI;
+        m_Button1Pos = m_Button1.Button.GetComponent<RectTransform>().anchoredPosition;
         m_TextHeader = panel.GetElementBase("(Text)Header") as TextUI;
         m_TextMessage = panel.GetElementBase("(Text)Message") as TextUI;
     }
@@ -59,6 +61,11 @@ public class CMessageMediator : BaseMediator
         {
             m_Button2.Button.gameObject.SetActive(false);
             m_Button1.Button.GetComponent<RectTransform>().anchoredPosition = centertButtonPos;
+        }
+        else
+        {
+            m_Button2.Button.gameObject.SetActive(true);
+            m_Button1.Button.GetComponent<RectTransform>().anchoredPosition = m_Button1Pos;
         }
 
         this.panel.rectTransform.SetAsLastSibling();

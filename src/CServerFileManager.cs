@@ -105,11 +105,13 @@ public class CServerFileManager :IDisposable
 		if(!string.IsNullOrEmpty(www.error))
 		{
 			Debug.Log(www.error);
+			callback(interim, null);
 		}
 		else
 		{
 		callback(interim, www.text);
 		}
+		www.Dispose();
 	}
 
 	IEnumerator LoadFileTexture(string interim, string path, Action<string,object> callback)
@@ -119,10 +121,12 @@ public class CServerFileManager :IDisposable
 		if(!string.IsNullOrEmpty(www.error))
 		{
 			Debug.Log(www.error);
+			callback(interim, null);
 		}
 		else
 		{
 		callback(interim, www.texture);
 		}
+		www.Dispose();
 	}
 }

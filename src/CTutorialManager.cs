@@ -118,6 +118,7 @@ public class CTutorialManager:Singleton<CTutorialManager>
 	{
 		if(m_iTutorialID <= 0)
 			return;
+		CLanguageChoiceMediator.OnLanguageChanged -= OnLanguageChanged;
 		m_StageManager.Dispose();
 		m_Data = null;
 		tutorialPlayMediator.DestroyAll();
@@ -140,8 +141,8 @@ public class CTutorialManager:Singleton<CTutorialManager>
 		if(m_iTutorialID <= 0)
 			return;
 		CFirebaseAnalytics.Instance.Analytics(FireBaseID.Tutorial);
-		CLanguageChoiceMediator.OnLanguageChanged += OnLanguageChanged;
 		if (CPlayerData.Instance.gameData.bFirstPlayTutorial && m_bFirstDownload) {
+			CLanguageChoiceMediator.OnLanguageChanged += OnLanguageChanged;
 			m_LanguageChoiceMediator.Open ();
 			m_bFirstDownload = false;
 		} else {

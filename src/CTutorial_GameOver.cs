@@ -72,9 +72,10 @@ public class CTutorial_GameOver : BaseMediator
     {
         base.DestroyAll();
         CLanguageChoiceMediator.OnLanguageChanged -= OnLanguageChanged;
-        // The wing is unloaded here and the field cleared, so the panel keeps no reference to a
-        // destroyed object.
-        m_wing.DestroyObject(eObjectDestroyType.UnloadAll);
+        // The wing, if it has arrived, is unloaded here and the field cleared, so the panel keeps no
+        // reference to a destroyed object.
+        if (m_wing != null)
+            m_wing.DestroyObject(eObjectDestroyType.UnloadAll);
         m_wing = null;
     }
     void OnButtonRetry_Click()

@@ -16,6 +16,7 @@ public class CWebviewMediator : BaseMediator
         base.InitComponent();
         m_Background = panel.GetElementBase("(Image)Background") as ImageUI;
         m_Color = m_Background.image.color;
+        m_TextHeader = panel.GetElementBase("(Text)Header") as TextUI;
     }
 
     public void SetTextHeader(string s)

@@ -26,6 +26,7 @@ public class MapWayPoint_line : MonoBehaviour
 	private int dashedIndex;    
 	
 	private MeshFilter meshFilter;
+	private GameObject dasheds;
 
     //플레이 처리 관련.    
     bool         m_dashedPlay;
@@ -41,7 +42,8 @@ public class MapWayPoint_line : MonoBehaviour
 			realLineIndex = WayPoint.Length;
 			dashedIndex = 0;
 			DrawWayPoint(true);
-			Graphics.DrawMeshNow(meshFilter.sharedMesh, Matrix4x4.identity);
+			if(WayPoint.Length > 0)
+				Graphics.DrawMeshNow(meshFilter.sharedMesh, Matrix4x4.identity);
 		}
 
 	}
@@ -195,11 +197,12 @@ public class MapWayPoint_line : MonoBehaviour
 
         if (bInEdit == false)
         {
-            // Markers from the last build are destroyed before new ones are made under a fresh
-            // Dasheds object.
+            // Markers and the Dasheds object from the last build are destroyed before new ones are
+            // made under a fresh Dasheds object.
             foreach (var cube in cubeList)
                 Destroy(cube); cubeList.Clear();
-            GameObject dasheds = new GameObject("Dasheds");
+            Destroy(dasheds);
+            dasheds = new GameObject("Dasheds");
             int countDashed = (dashedIndex + 1) * SmoothArg;
             for (int i = 0, max = dashedList.Count; i < max; ++i)
             {

@@ -113,10 +113,10 @@ public class ReadArrayTexture : MonoBehaviour {
 					m_pixesIndex[i*m_column+j] = (m_row-i-1)*m_column+(m_column-j-1);
 					break;
 				case ReadOrder.U2D:
-					m_pixesIndex[i*m_column+j] = (j%m_row)*m_column +(j+i*m_column)/m_row;
+					m_pixesIndex[i*m_column+j] = ((j+i*m_column)%m_row)*m_column +(j+i*m_column)/m_row;
 					break;
 				case ReadOrder.D2U:
-					m_pixesIndex[i*m_column+j] = ((m_column-j-1)%m_row)*m_column+(m_column*(m_row-i)-j-1)/m_row;
+					m_pixesIndex[i*m_column+j] = ((m_column*(m_row-i)-j-1)%m_row)*m_column+(m_column*(m_row-i)-j-1)/m_row;
 					break;
 				default:
 					break;
@@ -135,14 +135,14 @@ public class ReadArrayTexture : MonoBehaviour {
 			m_material.SetTextureOffset("_MainTex", m_pixeBlocks[m_pixesIndex[m_index]]);
 		}
 		m_index++;
-		if(m_index >= m_count){
-			m_index = m_startIndex;
-			m_curLoopNum++; 
-		}
 		if(m_index == m_startIndex + 1 && m_curLoopNum >= m_loopNum){
 			m_alpha = 0.0f;
 			GetComponent<Renderer>().material.SetColor("_Color", new Color(1, 1, 1, m_alpha));
 			m_stop = true;
+		}
+		if(m_index >= m_count){
+			m_index = m_startIndex;
+			m_curLoopNum++; 
 		}
 	}
 
@@ -216,5 +216,13 @@ public class ReadArrayTexture : MonoBehaviour {
 		m_index = m_startIndex;
 		m_frame = m_spaceFrame;
 		m_stop = false;
+	}
+
+	void OnDestroy(){
+		if(m_tempTexture != null){
+			foreach(Texture2D tex in m_tempTexture)
+				Destroy(tex);
+		}
+		Destroy(m_material);
 	}
 }

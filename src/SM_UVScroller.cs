@@ -12,12 +12,19 @@ public class SM_UVScroller : MonoBehaviour {
 	private float timeWentX = 0;
 	private float timeWentY = 0;
 	private Material m_material;
+	private Material[] m_materials;
 
 
 	// Use this for initialization
 	void Awake () {
-		m_material = GetComponent<Renderer>().materials[targetMaterialSlot];
+		m_materials = GetComponent<Renderer>().materials;
+		m_material = m_materials[targetMaterialSlot];
 	
+	}
+
+	void OnDestroy () {
+		foreach (Material material in m_materials)
+			Destroy(material);
 	}
 	
 	// Update is called once per frame

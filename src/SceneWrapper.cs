@@ -2,7 +2,7 @@
 /// Singleton front for scene switching. EnterInitScene goes straight to SceneFactory, while
 /// LoadScene and LoadNextSceneAfterInit are forwarded to the ISceneManager given through
 /// SetSceneManager, which must be set first. The current scene's name is the name of its loaded
-/// GameObject.
+/// GameObject, or empty while there is none.
 /// </summary>
 public class SceneWrapper : Singleton<SceneWrapper> {
     private ISceneManager m_ISceneManager;
@@ -28,6 +28,7 @@ public class SceneWrapper : Singleton<SceneWrapper> {
     }
 
     public string GetCurrentSceneName() {
-        return GetCurrentScene().GetSceneObj().name;
+        UnityEngine.GameObject sceneObj = GetCurrentScene().GetSceneObj();
+        return sceneObj == null ? string.Empty : sceneObj.name;
     }
 }

@@ -98,6 +98,10 @@ public class EffectComponentTests
         Host.Run(0.7f);
         Assert.Equal(7, shown());
         Assert.True(receiver.finished);
+        // The next SetCurr leaves no empty Dasheds object behind.
+        go.SendMessage("SetCurr", "W3$0");
+        Host.Step();
+        Assert.True(dashed == null);
     }
 
     [Fact]
@@ -112,13 +116,46 @@ public class EffectComponentTests
         var read = go.AddComponent<ReadArrayTexture>();
         read.m_targetTex = tex;
         read.m_row = read.m_column = 2;
+        Texture2D frame = null;
         for (int f = 0; f < 4; f++)
         {
             Host.Step();
-            var frame = (Texture2D)r.material.mainTexture;
+            frame = (Texture2D)r.material.mainTexture;
             Assert.Equal(2, frame.width);
             Assert.All(frame.GetPixels(0, 0, 2, 2), c => Assert.Equal(f / 10f, c.r, 4));
         }
+        // The cut frames and the renderer's own material go with the object.
+        Material material = r.material;
+        UnityEngine.Object.Destroy(go);
+        Host.Step();
+        Assert.True(frame == null && material == null);
+
+        // 3 rows, 2 columns read top to bottom: frame f is row f % 3 of column f / 3, coloured f/10.
+        tex = new Texture2D(2, 3, TextureFormat.RGBA32, false);
+        tex.SetPixels(0, 0, 2, 3, Enumerable.Range(0, 6).Select(p => new Color((p % 2 * 3 + 2 - p / 2) / 10f, 0, 0, 1)).ToArray());
+        go = Make("Column sheet");
+        r = go.AddComponent<MeshRenderer>();
+        read = go.AddComponent<ReadArrayTexture>();
+        read.m_targetTex = tex;
+        read.m_row = 3;
+        read.m_column = 2;
+        read.m_readOrder = ReadArrayTexture.ReadOrder.U2D;
+        for (int f = 0; f < 6; f++)
+        {
+            Host.Step();
+            Assert.Equal(f / 10f, ((Texture2D)r.material.mainTexture).GetPixels(0, 0, 1, 1)[0].r, 4);
+        }
+
+        // Started on the last cell, one loop plays and then it stops.
+        go = Make("Last cell");
+        go.AddComponent<MeshRenderer>();
+        read = go.AddComponent<ReadArrayTexture>();
+        read.m_targetTex = tex;
+        read.m_row = 3;
+        read.m_column = 2;
+        read.m_startIndex = 5;
+        Host.Run(0.1f);
+        Assert.True((bool)typeof(ReadArrayTexture).GetField("m_stop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(read));
     }
 
     [Fact]
@@ -129,7 +166,11 @@ public class EffectComponentTests
         var r = go.AddComponent<MeshRenderer>();
         go.AddComponent<SM_UVScroller>().speedX = 1f;
         Host.Run(1f);
-        Assert.True((r.material.mainTextureOffset - new Vector2(1f, 0.5f)).magnitude < 1e-3f);
+        Material material = r.material;
+        Assert.True((material.mainTextureOffset - new Vector2(1f, 0.5f)).magnitude < 1e-3f);
+        UnityEngine.Object.Destroy(go);
+        Host.Step();
+        Assert.True(material == null);
     }
 
     [Fact]

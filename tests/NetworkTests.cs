@@ -62,15 +62,14 @@ public class NetworkTests
     }
 
     [Fact]
-    public void AFailingAssetServerIsLoggedAndTheStartStops()
+    public void AFailingAssetServerIsLoggedAndTheStartGoesOn()
     {
-        using var server = new LocalServer(Files[0]); // stage.txt: 404
+        using var server = new LocalServer(Files[0]); // stage.txt, character.txt: 404
         string log = RunServerStorage(server);
-        Assert.Equal(Files.Take(2), server.Requests);
+        Assert.Equal(Files, server.Requests);
         Assert.Contains("State LoadFileFromServer\n[log] 404", log);
-        Assert.DoesNotContain("State LoadData", log);
-        Assert.Contains("Panel_FullScreen_Loading", log);
-        Assert.DoesNotContain("Panel_Home", log);
+        Assert.Contains("State LoadData", log);
+        Assert.Contains("Home_Stage [button]", log);
     }
 
     static string RunServerStorage(LocalServer server) =>

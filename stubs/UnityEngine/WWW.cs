@@ -104,5 +104,8 @@ namespace UnityEngine
                 return m_Texture;
             }
         }
+
+        // Nothing native is held here: the request's bytes and texture are managed memory.
+        public void Dispose() { }
     }
 }
