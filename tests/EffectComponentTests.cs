@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 16: the effect components art carries, in-process on the engine stand-in (Host is static: the
+// The effect components art carries, in-process on the engine stand-in (Host is static: the
 // tests of this one class never run at the same time).
 public class EffectComponentTests
 {

@@ -3,8 +3,8 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Jobs 5-10 (a stage from its Home card: start, play, pause, lose, continue, win) and the rules they
-// rest on. Stage 4 is the first card ("Stage 1"); the taps below are the README's.
+// A stage from its Home card (start, play, pause, lose, continue, win) and the rules it rests on.
+// Stage 4 is the first card ("Stage 1"); the taps below are the README's.
 public class GameTests
 {
     const string Medium = "tap;wait 1.62;tap";            // stage 4: no tap reaches Easy, these Medium
@@ -31,7 +31,7 @@ public class GameTests
         System.Globalization.CultureInfo.InvariantCulture);
 
     [Fact]
-    public void Job5_ACardLoadsItsStageAndCountsTheChallenge()
+    public void ACardLoadsItsStageAndCountsTheChallenge()
     {
         string data = PlayerRun.NewData(Saves.Player());
         var s = Play("screen", data);
@@ -50,7 +50,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job6_TapsCoinsLevelsFadesSwitchesAndSprings()
+    public void TapsCoinsLevelsFadesSwitchesAndSprings()
     {
         var s = Play(Hard + ";wait 0.5;screen");
         string log = string.Join("", s);
@@ -81,7 +81,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job7_PauseStopsTheGameResumeGoesOnAndTheTutorialsHomeLeaves()
+    public void PauseStopsTheGameResumeGoesOnAndTheTutorialsHomeLeaves()
     {
         var s = Play("tap;wait 0.5;click (Button)Pause;screen;wait 2;screen;click (Button)Resume;wait 3");
         Assert.Contains("[audio] 20_pause", s[6]);
@@ -99,7 +99,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job8_LosingBreaksTheEggAndOpensGameOverWithRetryAndHome()
+    public void LosingBreaksTheEggAndOpensGameOverWithRetryAndHome()
     {
         var s = Play(Lose + ";wait 0.5;wait 2;screen;click (Button)Retry;wait 5;screen;" + Lose + ";wait 3;click (Button)Home;wait 5;screen");
         Assert.Contains("[audio] 05_die", s[7]);
@@ -121,7 +121,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job9_ContinueAfterARewardedAdRevivesOnTheLastFuni()
+    public void ContinueAfterARewardedAdRevivesOnTheLastFuni()
     {
         var s = Play(Lose + ";wait 3;click (Button)Continue;wait 2;screen;tap;wait 3");
         Assert.Contains("[ads] show rewarded", s[8]);
@@ -135,7 +135,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job10_WinningGoesThroughLuckyChanceToTheClearPanelAndHomeEffects()
+    public void WinningGoesThroughLuckyChanceToTheClearPanelAndHomeEffects()
     {
         string data = PlayerRun.NewData(Saves.Player());
         var s = Play(Hard + ";wait 3.5;click (Button)Funi2;wait 3;click (Button)Exit;wait 3;screen;click (Button)Home;wait 2.2;screen;wait 0.8;screen", data);

@@ -3,7 +3,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Jobs 4 (Home), 11 (Settings), 13 (Music shop), 14 (Saved progress), and the rules they rest on.
+// Home, settings, the music shop, saved progress, and the rules they rest on.
 public class HomeTests
 {
     static int Count(string text, string part) => Regex.Matches(text, Regex.Escape(part)).Count;

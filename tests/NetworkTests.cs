@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
 
-// Jobs 12 (web pages, network error panel) and 15 (server storage) against a server in this process.
+// Web pages, the network error panel and server storage, against a server in this process.
 public class NetworkTests
 {
     const string Page = "https://webview.example/wv_html/en/";

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 1: splash, start scene, data, window panels, loading panel, then the first scene.
+// The start: splash, start scene, data, window panels, loading panel, then the first scene.
 public class StartTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Jobs 2 (first-start tutorial) and 3 (tutorial game over, the tutorial's Home button), and the rules they rest on.
+// The first-start tutorial, the tutorial's game over and Home button, and the rules they rest on.
 public class TutorialTests
 {
     const string Start = "wait 10;click (Button)English;click (Button)Exit;click (Button)TabToStart;";
