@@ -268,7 +268,7 @@ public class CEgg : CGameObject
         {
             CFuni funi = (CFuni)m_TargetCharacter;
 
-            if (funi.eType == eCharacterType.S || funi.eType == eCharacterType.Spring)
+            if (funi.eType == eCharacterType.Switch || funi.eType == eCharacterType.Spring)
             {
                 Singleton<CSoundManager>.Instance.PlaySound("13_switchfuni");
             }

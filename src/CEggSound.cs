@@ -30,7 +30,7 @@ public class CEggSound : IDisposable
     public void Jump()
     {
         CCharacter character = Singleton<CGamePlayController>.Instance.egg.m_CurCharacter;
-        if(character.eType==eCharacterType.S||character.eType==eCharacterType.Spring)
+        if(character.eType==eCharacterType.Switch||character.eType==eCharacterType.Spring)
         {
             return;
         }

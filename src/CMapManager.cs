@@ -162,7 +162,7 @@ public class CMapManager : Singleton<CMapManager>
     {
         foreach (var data in Singleton<CStageManager>.Instance.curStage.dynamicList)
         {
-            CFuni funi = (CFuni) GetCharacter(data.Key, eCharacterType.S);
+            CFuni funi = (CFuni) GetCharacter(data.Key, eCharacterType.Switch);
             List<CFuni> dynamic = new List<CFuni>();
 
             CFuni temp;

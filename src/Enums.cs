@@ -44,7 +44,7 @@ public enum eBallState
 public enum eCharacterType
 {
     Character,
-    S,
+    Switch,
     Spring,
     Enemy,
     Goal_Easy,
