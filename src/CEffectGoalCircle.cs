@@ -33,8 +33,8 @@ public class CEffectGoalCircle : CGameObject
 
         for (int i = 0; i < 11; i++)
         {
-            GameObject obj2 = UnityEngine.Object.Instantiate(itemObject) as GameObject;
-            spriteRenderer = obj2.GetComponent<SpriteRenderer>();
+            GameObject item = UnityEngine.Object.Instantiate(itemObject);
+            spriteRenderer = item.GetComponent<SpriteRenderer>();
             spriteRenderer.transform.SetParent(root, false);
             SetColor(spriteRenderer);
             m_Sprites.Add(spriteRenderer);

@@ -31,7 +31,6 @@ public class CEggFallDownState : CEggState
 
         float duration = m_Owner.duration;
         m_fStep = m_fElapsedTime / (duration / 4);
-        Vector3 p = m_Owner.Position;
         if (m_fStep < 1.0f)
         {
             m_Owner.Position = Vector3.Lerp(m_startPoint, m_endPoint, m_fStep);

@@ -49,7 +49,6 @@ public class CEggJumpState : CEggState
         float duration = m_Owner.duration - m_delay;
         m_fStep = m_fElapsedTime / duration;
 
-        Vector3 p = m_Owner.Position;
         if (m_fStep < 1.0f)
         {
             m_Owner.Position = CalculateBezierPoint(m_fStep, m_startPoint, m_endPoint, m_controlPoint);

@@ -268,7 +268,7 @@ public class CGameClearMediator : BaseMediator
         m_FuniCollected = new List<GameObject>();
         for (int i = 0; i < 10; i++)
         {
-            GameObject worldText = (GameObject)Object.Instantiate(m_CaughtPrefab, m_CaughtRoot);
+            GameObject worldText = Object.Instantiate(m_CaughtPrefab, m_CaughtRoot);
             worldText.SetActive(true);
 
             var egg = worldText.transform.Find("Egg");

@@ -63,7 +63,7 @@ public class CGameData
 	{
 		string str = string.Empty;
 		foreach(var s in m_stagePlayed)
-			str += string.Format("{0},{1},{2},{3}|", new object[]{s.Value.iStageID, s.Value.iFuniCollected, s.Value.iChallenge, (int)s.Value.eMaxClearType});
+			str += string.Format("{0},{1},{2},{3}|", s.Value.iStageID, s.Value.iFuniCollected, s.Value.iChallenge, (int)s.Value.eMaxClearType);
 		return str;
 	}
 	

@@ -44,21 +44,21 @@ public class CServerFileManager :IDisposable
 		switch(m_eState)
 		{
 		case eState.LoadGameConfig:
-			string gameConfigPath = string.Format("{0}{1}", new object[]{ SERVER_URL, "gameconfig.txt" });
+			string gameConfigPath = string.Format("{0}{1}", SERVER_URL, "gameconfig.txt");
 			Driver.Instance.StartCoroutine(LoadFile("gameconfig", gameConfigPath, LoadGameConfigDone));
 			break;
 		case eState.LoadStageData:
-			string stageDataPath = string.Format("{0}{1}", new object[]{ SERVER_URL, "stage.txt" });
+			string stageDataPath = string.Format("{0}{1}", SERVER_URL, "stage.txt");
 			Driver.Instance.StartCoroutine(LoadFile("stage", stageDataPath, LoadStageDataDone));
 			break;
 		case eState.LoadCharacterData:
-			string characterDataPath = string.Format("{0}{1}", new object[]{ SERVER_URL, "character.txt" });
+			string characterDataPath = string.Format("{0}{1}", SERVER_URL, "character.txt");
 			Driver.Instance.StartCoroutine(LoadFile("character", characterDataPath, LoadCharacterDataDone));
 			break;
 		case eState.LoadTextures:
 			for(int i = 0; i < m_Textures.Count; i++)
 			{
-				var textureURL = string.Format("{0}Textures/{1}.png", new object[]{ SERVER_URL, m_Textures[i] });
+				var textureURL = string.Format("{0}Textures/{1}.png", SERVER_URL, m_Textures[i]);
 				Driver.Instance.StartCoroutine(LoadFileTexture(m_Textures[i], textureURL, LoadTextureComplete));
 			}
 			if (m_Textures.Count == 0)
@@ -80,13 +80,11 @@ public class CServerFileManager :IDisposable
 
 	void LoadStageDataDone(string s, object obj)
 	{
-		string data = obj as string;
 		ChangeState (eState.LoadCharacterData);
 	}
 
 	void LoadCharacterDataDone(string s, object obj)
 	{
-		string data = obj as string;
 		ChangeState (eState.LoadTextures);
 	}
 

@@ -184,7 +184,7 @@ public class CTutorialManager:Singleton<CTutorialManager>
 	{
 		foreach (var value in CSVTutorial.dataMap.Values) 
 		{
-			if (value.eType != eTutorialType.Begin &&(int)value.iIndex - 1 <= character.iComlumnIndex &&!m_TutorialFinished.Contains(value.id)) 
+			if (value.eType != eTutorialType.Begin &&value.iIndex - 1 <= character.iComlumnIndex &&!m_TutorialFinished.Contains(value.id)) 
 			{
 				HandleTutorial (value);
 				return;

@@ -32,7 +32,7 @@ public class CTutorialMask : CGameObject
 
 		for(int i = 0; i < iCircleCreate; i++)
 		{
-			GameObject newCircle = Object.Instantiate(m_Circle,this.transform) as GameObject;
+			GameObject newCircle = Object.Instantiate(m_Circle,this.transform);
 			newCircle.SetActive(true);
 			m_CircleActive.Add(newCircle);
 		}

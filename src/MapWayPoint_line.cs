@@ -93,13 +93,13 @@ public class MapWayPoint_line : MonoBehaviour
 		{
 			//===================================
 			// 첫번째 점
-			float t = (float)i / (float)SmoothAmount;
+			float t = (float)i / SmoothAmount;
 			int CurrPt = 0;
 			Vector3 position1 = Interp(Paths, t , out CurrPt);
 			
 			//=====================================
 			// 두번째 점
-			float t2 = (float)(i + 1) / (float)SmoothAmount;
+			float t2 = (float)(i + 1) / SmoothAmount;
 			int CurrPt2 = 0;
 			Vector3 position2 = Interp(Paths, t2 , out CurrPt2);
 			
@@ -203,14 +203,13 @@ public class MapWayPoint_line : MonoBehaviour
                 Destroy(cube); cubeList.Clear();
             Destroy(dasheds);
             dasheds = new GameObject("Dasheds");
-            int countDashed = (dashedIndex + 1) * SmoothArg;
             for (int i = 0, max = dashedList.Count; i < max; ++i)
             {
                 stDashed dashed = dashedList[i];
 
                 if (cubeClone != null)
                 {
-                    GameObject cube = Instantiate(cubeClone) as GameObject;
+                    GameObject cube = Instantiate(cubeClone);
                     cube.name = "WayPoint_Dashed" + i.ToString();
                     cube.transform.position = dashed.Point1;
                     cube.transform.localScale = new Vector3(1.5f, 1.5f, 1);
@@ -273,8 +272,8 @@ public class MapWayPoint_line : MonoBehaviour
 		// N waypoints padded to N+2 points give N-1 sections; t 0.5 over 3 sections gives currPt 1
 		// and u 0.5, halfway between waypoints 1 and 2.
 		int numSections = pts.Length - 3;
-		currPt = Mathf.Min(Mathf.FloorToInt(t * (float) numSections), numSections - 1);
-		float u = t * (float) numSections - (float) currPt;
+		currPt = Mathf.Min(Mathf.FloorToInt(t * numSections), numSections - 1);
+		float u = t * numSections - currPt;
 
         if (currPt <= 0)
             currPt = 0;
