@@ -181,15 +181,15 @@ public class BaseMediator {
     }
 
     private void CloseState(params object[] args) {
-        bool bDestroy = false;
+        bool bActive = false;
         // An optional first argument, a bool, is passed to panel.SetActive; with no arguments the
         // panel is hidden.
         if (args != null && args.Length > 0) {
-            bDestroy = (bool)args[0];
+            bActive = (bool)args[0];
         }
         m_bOpen = false;
         if (m_panel != null) {
-            m_panel.SetActive(bDestroy);
+            m_panel.SetActive(bActive);
         }
         Driver.Instance.uiManager.CloseWnd(this);
     }

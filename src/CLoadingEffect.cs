@@ -79,19 +79,19 @@ public class CLoadingEffect : MonoBehaviour
 
 	private void SetPos()
 	{
-		for (int size = 0; size < m_Letters.Length; ++size)
+		for (int i = 0; i < m_Letters.Length; ++i)
 		{
-			int state = m_LetterMatrix[m_Index, size];
-			m_Letters[size].SetPos(m_positonUp[state], m_positonDown[state]);
+			int state = m_LetterMatrix[m_Index, i];
+			m_Letters[i].SetPos(m_positonUp[state], m_positonDown[state]);
 		}
 	}
 
 	private void Lerp()
 	{
-		for (int size = 0; size < m_Letters.Length; ++size)
+		for (int i = 0; i < m_Letters.Length; ++i)
 		{
-			int state = m_LetterMatrix[m_Index, size];
-			m_Letters[size].LerpTo(m_positonUp[state], m_positonDown[state]);
+			int state = m_LetterMatrix[m_Index, i];
+			m_Letters[i].LerpTo(m_positonUp[state], m_positonDown[state]);
 		}
 	}
 }

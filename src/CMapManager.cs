@@ -249,14 +249,14 @@ public class CMapManager : Singleton<CMapManager>
 
     string GetEnemy(Dictionary<int, string> data, int index)
     {
-        string key = string.Empty;
-        if (data.TryGetValue(index, out key))
+        string enemy = string.Empty;
+        if (data.TryGetValue(index, out enemy))
         {
-            return key;
+            return enemy;
         }
         else
         {
-            return key;
+            return enemy;
         }
     }
 

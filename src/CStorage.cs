@@ -45,7 +45,7 @@ public class CLocalStorage : IBaseStorage
 	public void LoadData()
 	{	
 		Singleton<CPlayerData>.Instance.sUserID = PlayerPrefs.GetString (GamePlayerPref.ID, string.Empty);
-		Singleton<CPlayerData>.Instance.eAccountType = (eAccountType)PlayerPrefs.GetInt(GamePlayerPref.AccountType, 0);
+		Singleton<CPlayerData>.Instance.eAccountType = (eAccountType)PlayerPrefs.GetInt(GamePlayerPref.AccountType, (int)eAccountType.Guest);
 		Singleton<CPlayerData>.Instance.gameData.iLastStageSelected = (uint)PlayerPrefs.GetInt (GamePlayerPref.CurrentStage, 1);
 		Singleton<CPlayerData>.Instance.gameData.iStageUnlocked = (uint)PlayerPrefs.GetInt (GamePlayerPref.StageUnlocked, 1);
 		Singleton<CPlayerData>.Instance.eDeviceType = (eDeviceType)System.Enum.Parse (typeof(eDeviceType), PlayerPrefs.GetString (GamePlayerPref.DeviceType, "iOS"));

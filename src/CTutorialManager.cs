@@ -66,11 +66,11 @@ public class CTutorialManager:Singleton<CTutorialManager>
 	#endregion
 
 	#region state change
-	private CTutorialStateManager m_StageManager;
+	private CTutorialStateManager m_StateManager;
 
 	public void ChangeState(eTutorialState state)
 	{
-		m_StageManager.ChangeState(state);
+		m_StateManager.ChangeState(state);
 	}
 	#endregion
 	#region private function
@@ -88,7 +88,7 @@ public class CTutorialManager:Singleton<CTutorialManager>
 			return;
 		DataMapManager.LoadDataMap<CSVTutorial>(CSVTutorial.fileName + tutorialID);
 
-		m_StageManager = new CTutorialStateManager(this);
+		m_StateManager = new CTutorialStateManager(this);
 
 		tutorialPlayMediator = new CTutorial_Play_Mediator();
 		tutorialTapMediator = new CTutorial_Tap_Mediator();
@@ -111,7 +111,7 @@ public class CTutorialManager:Singleton<CTutorialManager>
 	{
 		if(m_iTutorialID <= 0)
 			return;
-		m_StageManager.Update();
+		m_StateManager.Update();
 	}
 
 	public void Dispose()
@@ -119,7 +119,7 @@ public class CTutorialManager:Singleton<CTutorialManager>
 		if(m_iTutorialID <= 0)
 			return;
 		CLanguageChoiceMediator.OnLanguageChanged -= OnLanguageChanged;
-		m_StageManager.Dispose();
+		m_StateManager.Dispose();
 		m_Data = null;
 		tutorialPlayMediator.DestroyAll();
 		tutorialPlayMediator = null;

@@ -63,8 +63,8 @@ namespace CSV
                             string[] sub = info.Split(':');
                             int index = int.Parse(sub[0]);
                             m_DynamicList[index] = new List<string>();
-                            string[] monsters = sub[1].Split(',');
-                            m_DynamicList[index].AddRange(monsters);
+                            string[] funis = sub[1].Split(',');
+                            m_DynamicList[index].AddRange(funis);
                         }
                     }
                 }
