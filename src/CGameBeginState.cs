@@ -13,13 +13,13 @@ public class CGameBeginState : CGamePlayBaseState
 
     public override void Dispose()
     {
-        CInput.OnMouseDown -= new Action<GameObject, Vector3>(OnMouseDown);
+        CInput.OnMouseDown -= OnMouseDown;
     }
 
     public override void Enter(params object[] args)
     {
         Singleton<CTutorialManager>.Instance.Begin();
-        CInput.OnMouseDown += new Action<GameObject, Vector3>(OnMouseDown);
+        CInput.OnMouseDown += OnMouseDown;
         Singleton<CStageManager>.Instance.ChallengeThisStage();
         ((CGameSceneMediator)(Driver.Instance.uiManager.GetMediator("Panel_Game"))).RefreshChallenge();
         Singleton<CMapManager>.Instance.LoadDynamic();
@@ -31,7 +31,7 @@ public class CGameBeginState : CGamePlayBaseState
 
     public override void Exit()
     {
-        CInput.OnMouseDown -= new Action<GameObject, Vector3>(OnMouseDown);
+        CInput.OnMouseDown -= OnMouseDown;
         ((CGameSceneMediator)(Driver.Instance.uiManager.GetMediator("Panel_Game"))).HideBallon();
     }
 

@@ -268,12 +268,12 @@ public class CGameClearMediator : BaseMediator
         m_FuniCollected = new List<GameObject>();
         for (int i = 0; i < 10; i++)
         {
-            GameObject worldText = Object.Instantiate(m_CaughtPrefab, m_CaughtRoot);
-            worldText.SetActive(true);
+            GameObject caught = Object.Instantiate(m_CaughtPrefab, m_CaughtRoot);
+            caught.SetActive(true);
 
-            var egg = worldText.transform.Find("Egg");
-            var funi = worldText.transform.Find("Funi");
-            var broken = worldText.transform.Find("Broken");
+            var egg = caught.transform.Find("Egg");
+            var funi = caught.transform.Find("Funi");
+            var broken = caught.transform.Find("Broken");
 
             egg.gameObject.SetActive(false);
             funi.gameObject.SetActive(false);

@@ -3,22 +3,22 @@ using UnityEngine;
 
 public class CGamePlayingState : CGamePlayBaseState
 {
-    private CGameSceneMediator m_HomeScreen;
+    private CGameSceneMediator m_GameScreen;
 
     public CGamePlayingState()
     {
     }
 
-    private CGameSceneMediator homeScreen
+    private CGameSceneMediator gameScreen
     {
         get
         {
-            if (m_HomeScreen == null)
+            if (m_GameScreen == null)
             {
-                m_HomeScreen = (CGameSceneMediator)Driver.Instance.uiManager.GetMediator("Panel_Game");
+                m_GameScreen = (CGameSceneMediator)Driver.Instance.uiManager.GetMediator("Panel_Game");
             }
 
-            return m_HomeScreen;
+            return m_GameScreen;
         }
     }
 
@@ -43,7 +43,7 @@ public class CGamePlayingState : CGamePlayBaseState
             Singleton<CGamePlayController>.Instance.camera.Stop();
         }
 
-        homeScreen.SetPercent(Singleton<CStageManager>.Instance.fPecent);
+        gameScreen.SetPercent(Singleton<CStageManager>.Instance.fPecent);
 
         CheckStageType();
     }
@@ -64,13 +64,13 @@ public class CGamePlayingState : CGamePlayBaseState
         {
             if (Singleton<CStageManager>.Instance.curStageType == eStageClearType.Hard) return;
             Singleton<CStageManager>.Instance.curStageType = eStageClearType.Hard;
-            homeScreen.SetStageClearType(Singleton<CStageManager>.Instance.curStageType);
+            gameScreen.SetStageClearType(Singleton<CStageManager>.Instance.curStageType);
         }
         else if (Singleton<CGamePlayController>.Instance.egg.Position.x > Singleton<CMapManager>.Instance.GetGoal(eStageClearType.Easy).Position.x + 0.2f)
         {
             if (Singleton<CStageManager>.Instance.curStageType == eStageClearType.Medium) return;
             Singleton<CStageManager>.Instance.curStageType = eStageClearType.Medium;
-            homeScreen.SetStageClearType(Singleton<CStageManager>.Instance.curStageType);
+            gameScreen.SetStageClearType(Singleton<CStageManager>.Instance.curStageType);
         }
     }
 

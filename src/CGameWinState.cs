@@ -18,8 +18,8 @@ public class CGameWinState : CGamePlayBaseState
     {
         if (Singleton<CStageManager>.Instance.curStageType == eStageClearType.Hard)
         {
-            var home = (CGameSceneMediator) Driver.Instance.uiManager.GetMediator("Panel_Game");
-            home.SetPercent(1);
+            var gameScreen = (CGameSceneMediator) Driver.Instance.uiManager.GetMediator("Panel_Game");
+            gameScreen.SetPercent(1);
         }
 
         Driver.Instance.StartCoroutine(ShowDialog());

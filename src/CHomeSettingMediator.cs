@@ -174,7 +174,7 @@ public class CHomeSettingMediator : BaseMediator
     {
         Singleton<CFirebaseAnalytics>.Instance.Analytics(FireBaseID.Setting_Tutorial);
 
-        Singleton<CStageManager>.Instance.SetStage(3);
+        Singleton<CStageManager>.Instance.SetStage(CSceneManager.TUTORIAL_STAGE);
 
         Singleton<SceneWrapper>.Instance.LoadScene(eSceneType.GAME);
     }
