@@ -16,9 +16,8 @@ public class LoadingUI : BaseMediator
     private int m_endTime;
     public LoadingUI()
     {
-        var tempPanelFullscreenLoading = Resources.Load("Loading/Panel_FullScreen_Loading");
         // Holds the prefab asset returned by Resources.Load, not a scene instance.
-        m_loadingGameObject = (GameObject)tempPanelFullscreenLoading;
+        m_loadingGameObject = (GameObject)Resources.Load("Loading/Panel_FullScreen_Loading");
     }
 
     public GameObject LoadingGameObject
@@ -70,9 +69,6 @@ public class LoadingUI : BaseMediator
         Singleton<CFirebaseAnalytics>.Instance.Analytics(FireBaseID.Loading);
 
         base.Open();
-        if (IsOpen == true)
-        {
-        }
     }
 
     public override void Update()

@@ -34,7 +34,7 @@ public class PoolGameObject {
         if (m_pool.TryGetValue(name , out list)) {
             // Unity's overloaded null check also skips pooled objects that were destroyed
             // elsewhere.
-            return list.FirstOrDefault(p => p != null && p != null && p.activeInHierarchy == false);
+            return list.FirstOrDefault(p => p != null && p.activeInHierarchy == false);
         }
         return null;
     }

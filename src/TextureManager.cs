@@ -48,9 +48,9 @@ public class TextureManager : System.IDisposable {
     }
 
     public Texture2D GetTexture(string atlasPath) {
-        TextureData delta;
-        if (m_TextureDict.TryGetValue(atlasPath , out delta)) {
-            return delta.texture;
+        TextureData data;
+        if (m_TextureDict.TryGetValue(atlasPath , out data)) {
+            return data.texture;
         }
         return null;
     }
@@ -62,18 +62,18 @@ public class TextureManager : System.IDisposable {
         // For example, atlas "UI/Common" with sprite "btn" is cached under "UI/Common/btn". Once a
         // sprite is cached, the rect, pivot and border of later calls are ignored.
         string path = atlasPath + "/" + spriteName;
-        Sprite delta;
-        if (!m_SpriteDict.TryGetValue(path , out delta)) {
+        Sprite sprite;
+        if (!m_SpriteDict.TryGetValue(path , out sprite)) {
             Texture2D texture = GetTexture(atlasPath);
             // If the texture has not been set yet, nothing is cached and null is returned, so a
             // later call can still create the sprite.
             if (texture != null) {
                 // 100 pixels per unit, no extrusion and a tight mesh.
-                delta = Sprite.Create(texture , rect , pivot , 100 , 0 , SpriteMeshType.Tight , border);
-                delta.name = spriteName;
-                m_SpriteDict[path] = delta;
+                sprite = Sprite.Create(texture , rect , pivot , 100 , 0 , SpriteMeshType.Tight , border);
+                sprite.name = spriteName;
+                m_SpriteDict[path] = sprite;
             }
         }
-        return delta;
+        return sprite;
     }
 }

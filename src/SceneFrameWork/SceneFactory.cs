@@ -4,8 +4,6 @@
  * the current controller, swaps the two and calls Reload on the restored one, so repeated calls
  * toggle between them.
  */
-using System;
-
 namespace SceneFrameWork {
     public class SceneFactory {
         private static SceneController m_CurScene;
@@ -21,7 +19,7 @@ namespace SceneFrameWork {
                 m_PreviousScene = m_CurScene;
                 m_CurScene.Dispose();
             }
-            m_CurScene = Activator.CreateInstance<T>();
+            m_CurScene = new T();
             return (T)m_CurScene;
         }
 
